@@ -1,0 +1,55 @@
+using System.IO;
+
+namespace Discovery
+{
+    /// <summary>
+    /// Wire order is the completion flag, the sensor count, then optional text.
+    /// </summary>
+    public class PCA3BSmartDataPayload : ISerializable
+    {
+        public PCA3BSmartDataPayload()
+        {
+            FlagEnumerationComplete = new SerializableBool();
+            NumberOfSensors = new SerializableByte();
+            SensortDataText = new SerializableString("\0");
+        }
+
+        public PCA3BSmartDataPayload(bool enumComplete, byte numSensors)
+        {
+            FlagEnumerationComplete = new SerializableBool(enumComplete);
+            NumberOfSensors = new SerializableByte(numSensors);
+            SensortDataText = new SerializableString("\0");
+        }
+
+        public SerializableBool FlagEnumerationComplete { get; set; }
+        public SerializableByte NumberOfSensors { get; set; }
+        public SerializableString SensortDataText { get; set; }
+
+        public void Deserialize(BinaryReader reader)
+        {
+            FlagEnumerationComplete.Deserialize(reader);
+            NumberOfSensors.Deserialize(reader);
+            // SensortDataText payload size seems to be dependent on
+            // the number of sensormeasuredata returned.
+            // So decodes SensortDataText string only if data remains or Number of sensors != 0
+            if (((reader.BaseStream.Length - reader.BaseStream.Position) != 0) || (NumberOfSensors.Data != 0))
+            {
+                SensortDataText.Deserialize(reader);
+            }
+        }
+
+        public void Serialize(BinaryWriter writer)
+        {
+            FlagEnumerationComplete.Serialize(writer);
+            NumberOfSensors.Serialize(writer);
+            SensortDataText.Serialize(writer);
+        }
+
+        public override string ToString()
+        {
+            return string.Format("FlagEnumerationComplete({0}), NumberOfSensors({1:d}), SensortDataText.Length({2:d}), SensortDataText({3})",
+                FlagEnumerationComplete.Data, NumberOfSensors.Data, SensortDataText.Data.Length, SensortDataText.Data);
+        }
+    }
+
+}
