@@ -31,7 +31,7 @@ namespace Discovery
 				if((10 == strCalibData.Length) ||
 					(11 == strCalibData.Length) && (0 == strCalibData[10]))
 				{
-					storedBSmartCalibData.BSmartFromCalibData = strCalibData;
+					storedBSmartCalibData.BSmartFromCalibData = strCalibData.Substring(0, 10);
 					storedBSmartCalibData.BSmartCalib = "";
 				}
 				else if((20 == strCalibData.Length) ||
@@ -44,7 +44,7 @@ namespace Discovery
 					}
 					else
 					{
-						storedBSmartCalibData.BSmartCalib = strCalibData.Substring(11, 10);
+						storedBSmartCalibData.BSmartCalib = strCalibData.Substring(10, 10);
 					}
 				}
 			}

@@ -101,7 +101,7 @@ namespace Discovery
                 "GainOnOffsetADC({4:g}), CalibDate({5}), ValueComputed({6:g}), ZeroValue({7:g}), \nCalStatus({8}), ReadStatus({9}), " +
                 "ValueString({10}), ADCInOverrideFlag({11}), CalibStaleFlag({12}), PPMMinutes({13:d}), MeasUnits({14})",
                 (Int16)this.ADC_Raw, (Int16)this.ADC_ZeroAir, (Int16)this.ADC_Offset, (Int16)this.ADC_OverrideValue,
-                (float)this.GainOnOffsetADC, this.CalibDate.GetDateTime(), ((float)this.ValueComputed).ToString(),
+                (float)this.GainOnOffsetADC, this.CalibDate.Data.GetDateTime(), ((float)this.ValueComputed).ToString(),
                 ((float)this.ZeroValue).ToString(), ((CalibrationStatus)this.CalibStatus).ToString(), 
                 ((ReadingStatus)this.ReadStatus).ToString(), (string)this.ValueString,
                 ((bool)this.ADCInOverrideFlag).ToString(), ((bool)this.CalibStaleFlag).ToString(), (uint)this.PPMMinutes,

@@ -102,7 +102,7 @@ namespace Discovery
                 "GainOnOffsetADC({4:g}), CalibDate({5}), ValueComputed({6:g}), ZeroValue({7:g}), \nCalStatus({8}), ReadStatus({9}), " +
                 "ValueString({10}), ADCInOverrideFlag({11}), CalibStaleFlag({12}), CalibSource({13}), Dummy1({14:d}), MeasUnits({15})",
                 (Int32)this.ADC_Raw, (Int16)(Int32)this.ADC_ZeroAir, (Int16)(Int32)this.ADC_Offset, (Int32)this.ADC_OverrideValue,
-                (float)this.GainOnOffsetADC, this.CalibDate.GetDateTime(), (float)this.ValueComputed, (float)this.ZeroValue,
+                (float)this.GainOnOffsetADC, this.CalibDate.Data.GetDateTime(), (float)this.ValueComputed, (float)this.ZeroValue,
                 ((CalibrationStatus)this.CalibStatus).ToString(),
                 ((ReadingStatus)this.ReadStatus).ToString(), (string)this.ValueString,
                 ((bool)this.ADCInOverrideFlag).ToString(), ((bool)this.CalibStaleFlag).ToString(),

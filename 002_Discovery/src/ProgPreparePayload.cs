@@ -16,14 +16,14 @@ namespace Discovery
         }
 
         /// <summary>
-        /// Without a response code the payload defaults to UNKNOWN_ERROR, so a request never looks
+        /// Without a response code the payload defaults to Invalid, so a request never looks
         /// like a success by default.
         /// </summary>
         public ProgPreparePayload(uint startAddr, uint sizeToProg)
         {
             this.StartAddr = new SerializableUInt32(startAddr);
             this.SizeToProg = new SerializableUInt32(sizeToProg);
-            this.ResponseCode = new SerializableByteEnum<FlashingResponseCode>(FlashingResponseCode.UNKNOWN_ERROR);
+            this.ResponseCode = new SerializableByteEnum<FlashingResponseCode>(FlashingResponseCode.Invalid);
         }
 
         public ProgPreparePayload(uint startAddr, uint sizeToProg, FlashingResponseCode responseCode)

@@ -7,8 +7,8 @@ namespace Discovery
     {
         public ProgWriteVerifyResponsePayload()
         {
-            // Starts as UNKNOWN_ERROR so an unread or failed response is not taken as success.
-            this.ResponseCode = new SerializableByteEnum<FlashingResponseCode>(FlashingResponseCode.UNKNOWN_ERROR);
+            // Starts as Invalid so an unread or failed response is not taken as success.
+            this.ResponseCode = new SerializableByteEnum<FlashingResponseCode>(FlashingResponseCode.Invalid);
             this.CpuSpecificData = new SerializableByteArray();
         }
 
