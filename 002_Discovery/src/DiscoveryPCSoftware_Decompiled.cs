@@ -37,7 +37,9 @@ namespace Discovery
 		Millibars,
 		Pascals,
 		HeptoPascals,
-		MMH20
+		MMH20,
+		InchesOfMercury,
+		KiloPascals
 	}
 
 	public enum ProcessorClass : byte

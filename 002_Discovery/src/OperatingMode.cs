@@ -16,6 +16,8 @@ namespace Discovery
         Boot = 0x01, /**< In boot/upgrade mode. */
         PowerDown = 0x02, /**< Transitioning to power down. */
         PowerUp = 0x03, /**< Transitioning to power up. */
-        Disconnected = 0xFF /**< Disconnected. */
+        Disconnected = 0xFF, /**< Disconnected. */
+        Switch = 0x04, /**< Switching from boot to the new application. */
+        Final = 0x05 /**< Final step of an upgrade, after a power cycle. */
     }
 }

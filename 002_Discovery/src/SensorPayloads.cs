@@ -35,10 +35,10 @@ namespace Discovery
     {
         public SensorInPositionResponsePayload()
         {
-            this.Sensor = new SerializableByte();
+            this.Sensor = new SerializableByteEnum<PCA3_MeasureTypes>();
         }
 
-        public SerializableByte Sensor { get; set; }
+        public SerializableByteEnum<PCA3_MeasureTypes> Sensor { get; set; }
 
         public void Deserialize(System.IO.BinaryReader reader)
         {

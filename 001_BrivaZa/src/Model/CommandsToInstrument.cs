@@ -49,14 +49,19 @@ namespace BrivaZa.Model
                 // be called from the UI thread.
                 if ((ret == false) && flagDisplayUnsupportedCmd)
                 {
-                    string sMsg = string.Format("Command '{0}' ({1:d} or 0x{1:x}) is not supported by the instrument", cmdId.ToString(), (byte)cmdId);
-                    string sTitle = "Command";
-                    System.Windows.MessageBoxButton mbButtons = System.Windows.MessageBoxButton.OK;
-                    System.Windows.MessageBox.Show(sMsg, sTitle, mbButtons);
+                    ShowUnsupportedCommand(cmdId);
                 }
             }
 
             return ret;
+        }
+
+        private static void ShowUnsupportedCommand(CommandType cmdId)
+        {
+            string sMsg = string.Format("Command '{0}' ({1:d} or 0x{1:x}) is not supported by the instrument", cmdId.ToString(), (byte)cmdId);
+            string sTitle = "Command";
+            System.Windows.MessageBoxButton mbButtons = System.Windows.MessageBoxButton.OK;
+            System.Windows.MessageBox.Show(sMsg, sTitle, mbButtons);
         }
 
         /// <summary>
@@ -130,17 +135,17 @@ namespace BrivaZa.Model
             switch (devInfo.devOperatingMode)
             {
                 case OperatingMode.Boot:
-                    ret = IsCommandSupported(CommandType.SetFlashCountCommand)
-                            && IsCommandSupported(CommandType.SetFlashAddressCommand)
-                            && IsCommandSupported(CommandType.FlashAppWriteCommand)
-                            && IsCommandSupported(CommandType.CalculateCRCCommand)
-                            && IsCommandSupported(CommandType.SetResetAndChangeModeCommand);
+                    ret = IsCommandSupported(CommandType.ProgFlashInfo)
+                            && IsCommandSupported(CommandType.ProgPrepare)
+                            && IsCommandSupported(CommandType.ProgWrite)
+                            && IsCommandSupported(CommandType.ProgVerify)
+                            && IsCommandSupported(CommandType.ResetAndChangeMode);
                     break;
 
-                case OperatingMode.Application:
+                case OperatingMode.Normal:
                 case OperatingMode.Switch:
                 case OperatingMode.Final:
-                    ret = IsCommandSupported(CommandType.SetFlashCountCommand);
+                    ret = IsCommandSupported(CommandType.ProgFlashInfo);
                     break;
 
                 default:
@@ -164,13 +169,13 @@ namespace BrivaZa.Model
 
             switch (devInfo.devOperatingMode)
             {
-                case OperatingMode.Application:
+                case OperatingMode.Normal:
                     switch (mode)
                     {
                         case OperatingMode.Boot:
                             break;
 
-                        case OperatingMode.Application:
+                        case OperatingMode.Normal:
                             return true;  // by definition, we are already there
 
                         // Final and Switch involve a power cycle, so they get POWER_SWITCH_TIME,
@@ -190,7 +195,7 @@ namespace BrivaZa.Model
                     {
                         // Asking Boot for Application is expected to land in Switch mode first, so
                         // success is judged against Switch rather than the requested mode.
-                        case OperatingMode.Application:
+                        case OperatingMode.Normal:
                             expectedMode = OperatingMode.Switch;
                             break;
 
@@ -205,7 +210,7 @@ namespace BrivaZa.Model
                 case OperatingMode.Switch:
                     switch (mode)
                     {
-                        case OperatingMode.Application:
+                        case OperatingMode.Normal:
                         case OperatingMode.Boot:
                             break;
 
@@ -216,7 +221,7 @@ namespace BrivaZa.Model
                         // back in Application mode. It is given the longer power-cycle wait.
                         case OperatingMode.Final:
                             waitMs = POWER_SWITCH_TIME;
-                            expectedMode = OperatingMode.Application;
+                            expectedMode = OperatingMode.Normal;
                             break;
 
                         default:
@@ -284,7 +289,7 @@ namespace BrivaZa.Model
             // instrument values.
             bool rval = true;
 
-            if (IsCommandSupported(CommandType.GetButtonSoundCommand))
+            if (IsCommandSupported(CommandType.ButtonSound))
             {
                 GetButtonSoundCommand cmd = new GetButtonSoundCommand(transport);
                 cmd.Execute().Wait();
@@ -305,7 +310,7 @@ namespace BrivaZa.Model
             // as its initial value.
             string rval = new string('\0', 0);
 
-            if (IsCommandSupported(CommandType.GetCalibrationPasswordCommand))
+            if (IsCommandSupported(CommandType.CalibPassword))
             {
                 GetCalibrationPasswordCommand cmd =
                     new GetCalibrationPasswordCommand(transport, rval);
@@ -322,7 +327,7 @@ namespace BrivaZa.Model
         {
             CustomFuelDataPacket rval = null;
 
-            if (IsCommandSupported(CommandType.GetCustomFuelCommand))
+            if (IsCommandSupported(CommandType.CustomFuel))
             {
                 GetCustomFuelCommand cmd = new GetCustomFuelCommand(transport, idxFuel);
                 cmd.Execute().Wait();
@@ -340,7 +345,7 @@ namespace BrivaZa.Model
             // it.
             float rval = -1;
 
-            if (IsCommandSupported(CommandType.GetCO2MaxCommand))
+            if (IsCommandSupported(CommandType.CO2Max))
             {
                 GetCO2MaxCommand cmd = new GetCO2MaxCommand(transport);
                 cmd.Execute().Wait();
@@ -356,7 +361,7 @@ namespace BrivaZa.Model
         {
             string rval = "";
 
-            if (IsCommandSupported(CommandType.GetCOAppValLowerLimitCommand))
+            if (IsCommandSupported(CommandType.COAppValLowerLimit))
             {
                 GetCOAppValLowerLimitCommand cmd = new GetCOAppValLowerLimitCommand(transport);
                 cmd.Execute().Wait();
@@ -372,7 +377,7 @@ namespace BrivaZa.Model
         {
             bool rval = true;
 
-            if (IsCommandSupported(CommandType.GetDateFormatCommand))
+            if (IsCommandSupported(CommandType.DateFormat))
             {
                 GetDateFormatCommand cmd =
                     new GetDateFormatCommand(transport);
@@ -389,7 +394,7 @@ namespace BrivaZa.Model
         {
             bool rval = true;
 
-            if (IsCommandSupported(CommandType.GetTimeFormatCommand))
+            if (IsCommandSupported(CommandType.TimeFormat))
             {
                 GetTimeFormatCommand cmd =
                     new GetTimeFormatCommand(transport);
@@ -404,9 +409,9 @@ namespace BrivaZa.Model
 
         public static EquationTypes GetEquation(ITransport transport)
         {
-            EquationTypes rval = EquationTypes.CO;
+            EquationTypes rval = EquationTypes.Jalnolix;
 
-            if (IsCommandSupported(CommandType.GetEquationTypeCommand))
+            if (IsCommandSupported(CommandType.EquationType))
             {
                 GetEquationTypeCommand cmd = new GetEquationTypeCommand(transport);
                 cmd.Execute().Wait();
@@ -422,7 +427,7 @@ namespace BrivaZa.Model
         {
             int rval = -1;
 
-            if (IsCommandSupported(CommandType.GetFuelIndexCommand))
+            if (IsCommandSupported(CommandType.FuelIndex))
             {
                 GetFuelIndexCommand cmd = new GetFuelIndexCommand(transport);
                 cmd.Execute().Wait();
@@ -438,7 +443,7 @@ namespace BrivaZa.Model
         {
             string rval = "";
 
-            if (IsCommandSupported(CommandType.GetFuelNameCommand))
+            if (IsCommandSupported(CommandType.FuelName))
             {
                 // Only the low 8 bits of the index are sent. For example, 300 is sent as 44.
                 GetFuelNameCommand cmd = new GetFuelNameCommand(transport, (byte)idxList);
@@ -455,7 +460,7 @@ namespace BrivaZa.Model
         {
             int rval = -1;
 
-            if (IsCommandSupported(CommandType.GetInactivityTimeoutCommand))
+            if (IsCommandSupported(CommandType.InactivityTimeout))
             {
                 GetInactivityTimeoutCommand cmd = new GetInactivityTimeoutCommand(transport);
                 cmd.Execute().Wait();
@@ -471,7 +476,7 @@ namespace BrivaZa.Model
         {
             int rval = -1;
 
-            if (IsCommandSupported(CommandType.GetLanguageCommand))
+            if (IsCommandSupported(CommandType.Language))
             {
                 GetLanguageCommand cmd = new GetLanguageCommand(transport);
                 cmd.Execute().Wait();
@@ -488,7 +493,7 @@ namespace BrivaZa.Model
         {
             string rval = "";
 
-            if (IsCommandSupported(CommandType.GetModelNumberCommand))
+            if (IsCommandSupported(CommandType.ModelNumber))
             {
                 GetModelNumberCommand cmd = new GetModelNumberCommand(transport);
                 cmd.Execute().Wait();
@@ -504,7 +509,7 @@ namespace BrivaZa.Model
         {
             bool rval = true;
 
-            if (IsCommandSupported(CommandType.GetNOxMethodCommand))
+            if (IsCommandSupported(CommandType.NOxMethod))
             {
                 GetNOxMethodCommand cmd = new GetNOxMethodCommand(transport);
                 cmd.Execute().Wait();
@@ -520,7 +525,7 @@ namespace BrivaZa.Model
         {
             float rval = -1;
 
-            if (IsCommandSupported(CommandType.GetNOxFactorCommand))
+            if (IsCommandSupported(CommandType.NOxFactor))
             {
                 GetNOxFactorCommand cmd = new GetNOxFactorCommand(transport);
                 cmd.Execute().Wait();
@@ -536,7 +541,7 @@ namespace BrivaZa.Model
         {
             int rval = -1;
 
-            if (IsCommandSupported(CommandType.GetO2ReferenceCommand))
+            if (IsCommandSupported(CommandType.O2Reference))
             {
                 GetO2ReferenceCommand cmd = new GetO2ReferenceCommand(transport, pollutant);
                 cmd.Execute().Wait();
@@ -553,7 +558,7 @@ namespace BrivaZa.Model
         {
             int rval = -1;
 
-            if (IsCommandSupported(CommandType.GetPollutionUnitsCommand))
+            if (IsCommandSupported(CommandType.PollutionUnits))
             {
                 GetPollutionUnitsCommand cmd = new GetPollutionUnitsCommand(transport);
                 cmd.Execute().Wait();
@@ -568,7 +573,7 @@ namespace BrivaZa.Model
         public static int GetPostPurgePeriod(ITransport transport)
         {
             int rval = -1;
-            if (IsCommandSupported(CommandType.GetPostPurgePeriodCommand))
+            if (IsCommandSupported(CommandType.PostPurgePeriod))
             {
                 GetPostPurgePeriodCommand cmd = new GetPostPurgePeriodCommand(transport);
                 cmd.Execute().Wait();
@@ -584,7 +589,7 @@ namespace BrivaZa.Model
         public static int GetPressureType(ITransport transport)
         {
             int rval = -1;
-            if (IsCommandSupported(CommandType.GetPressureTypeCommand))
+            if (IsCommandSupported(CommandType.PressureType))
             {
                 GetPressureTypeCommand cmd = new GetPressureTypeCommand(transport);
                 cmd.Execute().Wait();
@@ -600,7 +605,7 @@ namespace BrivaZa.Model
         {
             int rval = -1;
 
-            if (IsCommandSupported(CommandType.GetPressureUnitsCommand))
+            if (IsCommandSupported(CommandType.PressureUnits))
             {
                 GetPressureUnitsCommand cmd = new GetPressureUnitsCommand(transport);
                 cmd.Execute().Wait();
@@ -615,7 +620,7 @@ namespace BrivaZa.Model
         public static bool GetPrintPressure(ITransport transport)
         {
             bool rval = true;
-            if (IsCommandSupported(CommandType.GetPrintPressureCommand))
+            if (IsCommandSupported(CommandType.PrintPressure))
             {
                 GetPrintPressureCommand cmd = new GetPrintPressureCommand(transport);
                 cmd.Execute().Wait();
@@ -643,7 +648,7 @@ namespace BrivaZa.Model
             long ticks;
 
             ms = 0;
-            if (IsCommandSupported(CommandType.GetFproRTCCommand))
+            if (IsCommandSupported(CommandType.FproRTC))
             {
                 GetFproRTC_Command cmd = new GetFproRTC_Command(transport);
                 cmd.Execute().Wait();
@@ -667,7 +672,7 @@ namespace BrivaZa.Model
         {
             int rval = -1;
 
-            if (IsCommandSupported(CommandType.GetRunHoldFormatCommand))
+            if (IsCommandSupported(CommandType.RunHoldFormat))
             {
                 GetRunHoldFormatCommand cmd = new GetRunHoldFormatCommand(transport, (byte)idxSlot);
                 cmd.Execute().Wait();
@@ -683,7 +688,7 @@ namespace BrivaZa.Model
         {
             string rval = "";
 
-            if (IsCommandSupported(CommandType.GetSerialNumberCommand))
+            if (IsCommandSupported(CommandType.SerialNumber))
             {
                 GetSerialNumberCommand cmd = new GetSerialNumberCommand(transport);
                 cmd.Execute().Wait();
@@ -704,7 +709,7 @@ namespace BrivaZa.Model
         {
             int rval = -1;
 
-            if (IsCommandSupported(CommandType.GetSettingCountCommand))
+            if (IsCommandSupported(CommandType.SettingCount))
             {
                 SettingCountList countItem = (SettingCountList)idxList;
                 GetSettingCountCommand cmd = new GetSettingCountCommand(transport, countItem);
@@ -722,7 +727,7 @@ namespace BrivaZa.Model
         {
             int rval = -1;
 
-            if (IsCommandSupported(CommandType.GetTemperatureTypeCommand))
+            if (IsCommandSupported(CommandType.TemperatureType))
             {
                 GetTemperatureTypeCommand cmd = new GetTemperatureTypeCommand(transport);
                 cmd.Execute().Wait();
@@ -738,7 +743,7 @@ namespace BrivaZa.Model
         {
             int rval = -1;
 
-            if (IsCommandSupported(CommandType.GetTemperatureUnitsCommand))
+            if (IsCommandSupported(CommandType.TemperatureUnits))
             {
                 GetTemperatureUnitsCommand cmd = new GetTemperatureUnitsCommand(transport);
                 cmd.Execute().Wait();
@@ -754,7 +759,7 @@ namespace BrivaZa.Model
         {
             string rval = "";
 
-            if (IsCommandSupported(CommandType.GetTimeMeterCommand))
+            if (IsCommandSupported(CommandType.TimeMeter))
             {
                 GetTimeMeterCommand cmd = new GetTimeMeterCommand(transport, meterType);
                 cmd.Execute().Wait();
@@ -778,7 +783,7 @@ namespace BrivaZa.Model
         {
             string rval = "";
 
-            if (IsCommandSupported(CommandType.GetUsernameCommand))
+            if (IsCommandSupported(CommandType.Username))
             {
                 GetUsernameCommand cmd = new GetUsernameCommand(transport, line);
                 cmd.Execute().Wait();
@@ -794,7 +799,7 @@ namespace BrivaZa.Model
         {
             int rval = -1;
 
-            if (IsCommandSupported(CommandType.GetZoomLevelCommand))
+            if (IsCommandSupported(CommandType.ZoomLevel))
             {
                 GetZoomLevelCommand cmd = new GetZoomLevelCommand(transport);
                 cmd.Execute().Wait();
@@ -809,7 +814,7 @@ namespace BrivaZa.Model
         {
             PCA400DerivedValues rval = null;
 
-            if (IsCommandSupported(CommandType.LiveDataCommand))
+            if (IsCommandSupported(CommandType.DataCapture))
             {
                 LiveDataCommand cmd = new LiveDataCommand(transport);
                 cmd.Execute().Wait();
@@ -833,7 +838,7 @@ namespace BrivaZa.Model
             // waiting for the file system treat "unknown" as busy.
             bool busy = true;
 
-            if (IsCommandSupported(CommandType.FSBusyCommand))
+            if (IsCommandSupported(CommandType.FileSystemBusy))
             {
                 FSBusyCommand cmd = new FSBusyCommand(transport);
                 cmd.Execute().Wait();
@@ -850,7 +855,7 @@ namespace BrivaZa.Model
         {
             FSGetDirListResponsePayload retVal = null;
 
-            if (IsCommandSupported(CommandType.FSGetDirListCommand))
+            if (IsCommandSupported(CommandType.QueryFilesFolders))
             {
                 FSGetDirListCommand cmd = new FSGetDirListCommand(transport, parentID, type);
                 cmd.Execute().Wait();
@@ -870,7 +875,7 @@ namespace BrivaZa.Model
         {
             FSGetDirListResponsePayload retVal = null;
 
-            if (IsCommandSupported(CommandType.FSGetDirListCommand))
+            if (IsCommandSupported(CommandType.QueryFilesFolders))
             {
                 FSGetDirListCommand cmd = new FSGetDirListCommand(transport, parentID, type, offset);
                 cmd.Execute().Wait();
@@ -888,7 +893,7 @@ namespace BrivaZa.Model
             // getters here.
             string retVal = null;
 
-            if (IsCommandSupported(CommandType.GetFSNodePropertiesCommand))
+            if (IsCommandSupported(CommandType.FSNodeProperties))
             {
                 GetFSNodePropertiesCommand cmd = new GetFSNodePropertiesCommand(transport, type, UID);
                 cmd.Execute().Wait();
@@ -906,7 +911,7 @@ namespace BrivaZa.Model
             // cannot tell a failed read from an empty record by null-checking.
             PCA400DerivedValues retVal = new PCA400DerivedValues();
 
-            if (IsCommandSupported(CommandType.FSReadFileCommand))
+            if (IsCommandSupported(CommandType.ReadLogFile))
             {
                 FSReadFileCommand cmd = new FSReadFileCommand(transport, UID);
                 cmd.Execute().Wait();
@@ -927,7 +932,7 @@ namespace BrivaZa.Model
         {
             PCA3MeasurementPayload retVal = null;
 
-            if (IsCommandSupported(CommandType.GetPCA3MeasurementCommand))
+            if (IsCommandSupported(CommandType.PCA3Measurement))
             {
                 GetPCA3MeasurementCommand cmd = new GetPCA3MeasurementCommand(transport, eSensor);
                 cmd.Execute().Wait();
@@ -941,7 +946,7 @@ namespace BrivaZa.Model
             // 255 is used as the "no sensor" result when the position cannot be read.
             PCA3_MeasureTypes retVal = (PCA3_MeasureTypes)255;
 
-            if (IsCommandSupported(CommandType.GetSensorInPositionCommand))
+            if (IsCommandSupported(CommandType.SensorInPosition))
             {
                 GetSensorInPositionCommand cmd = new GetSensorInPositionCommand(transport, nSensorPosition);
                 cmd.Execute().Wait();
@@ -957,7 +962,7 @@ namespace BrivaZa.Model
         {
             string retVal = "";
 
-            if (IsCommandSupported(CommandType.GetPCA3BSmartCalibCommand))
+            if (IsCommandSupported(CommandType.PCA3BSmartCalib))
             {
                 GetPCA3BSmartCalibCommand cmd = new GetPCA3BSmartCalibCommand(transport, bsmartType);
                 cmd.Execute().Wait();
@@ -981,9 +986,9 @@ namespace BrivaZa.Model
         {
             string[] retVal = null;
 
-            if (IsCommandSupported(CommandType.GetSettingListCommand))
+            if (IsCommandSupported(CommandType.SettingList))
             {
-                GetSettingListCommand cmd = new GetSettingListCommand(transport, SettingCountList.ZOOM);
+                GetSettingListCommand cmd = new GetSettingListCommand(transport, SettingCountList.ZoomLevels);
                 cmd.Execute().Wait();
 
                 if (null != cmd.Response)
@@ -998,9 +1003,9 @@ namespace BrivaZa.Model
         {
             string[] retVal = null;
 
-            if (IsCommandSupported(CommandType.GetSettingListCommand))
+            if (IsCommandSupported(CommandType.SettingList))
             {
-                GetSettingListCommand cmd = new GetSettingListCommand(transport, SettingCountList.PRESSURE);
+                GetSettingListCommand cmd = new GetSettingListCommand(transport, SettingCountList.PressureUnits);
                 cmd.Execute().Wait();
 
                 if (null != cmd.Response)
@@ -1015,9 +1020,9 @@ namespace BrivaZa.Model
         {
             string[] retVal = null;
 
-            if (IsCommandSupported(CommandType.GetSettingListCommand))
+            if (IsCommandSupported(CommandType.SettingList))
             {
-                GetSettingListCommand cmd = new GetSettingListCommand(transport, SettingCountList.TEMPERATURE);
+                GetSettingListCommand cmd = new GetSettingListCommand(transport, SettingCountList.TemperatureUnits);
                 cmd.Execute().Wait();
 
                 if (null != cmd.Response)
@@ -1032,9 +1037,9 @@ namespace BrivaZa.Model
         {
             string[] retVal = null;
 
-            if (IsCommandSupported(CommandType.GetSettingListCommand))
+            if (IsCommandSupported(CommandType.SettingList))
             {
-                GetSettingListCommand cmd = new GetSettingListCommand(transport, SettingCountList.POLLUTION);
+                GetSettingListCommand cmd = new GetSettingListCommand(transport, SettingCountList.PollutionUnits);
                 cmd.Execute().Wait();
 
                 if (null != cmd.Response)
@@ -1049,9 +1054,9 @@ namespace BrivaZa.Model
         {
             string[] retVal = null;
 
-            if (IsCommandSupported(CommandType.GetSettingListCommand))
+            if (IsCommandSupported(CommandType.SettingList))
             {
-                GetSettingListCommand cmd = new GetSettingListCommand(transport, SettingCountList.LANGUAGE);
+                GetSettingListCommand cmd = new GetSettingListCommand(transport, SettingCountList.Languages);
                 cmd.Execute().Wait();
 
                 if (null != cmd.Response)
@@ -1066,9 +1071,9 @@ namespace BrivaZa.Model
         {
             string[] retVal = null;
 
-            if (IsCommandSupported(CommandType.GetSettingListCommand))
+            if (IsCommandSupported(CommandType.SettingList))
             {
-                GetSettingListCommand cmd = new GetSettingListCommand(_transport, SettingCountList.INACTIVITY);
+                GetSettingListCommand cmd = new GetSettingListCommand(_transport, SettingCountList.InactivityPeriods);
                 cmd.Execute().Wait();
 
                 if (null != cmd.Response)
@@ -1083,9 +1088,9 @@ namespace BrivaZa.Model
         {
             string[] retVal = null;
 
-            if (IsCommandSupported(CommandType.GetSettingListCommand))
+            if (IsCommandSupported(CommandType.SettingList))
             {
-                GetSettingListCommand cmd = new GetSettingListCommand(_transport, SettingCountList.PURGE);
+                GetSettingListCommand cmd = new GetSettingListCommand(_transport, SettingCountList.PostPurgePeriods);
                 cmd.Execute().Wait();
 
                 if (null != cmd.Response)
@@ -1100,9 +1105,9 @@ namespace BrivaZa.Model
         {
             string[] retVal = null;
 
-            if (IsCommandSupported(CommandType.GetSettingListCommand))
+            if (IsCommandSupported(CommandType.SettingList))
             {
-                GetSettingListCommand cmd = new GetSettingListCommand(_transport, SettingCountList.RUNHOLD_FORMAT);
+                GetSettingListCommand cmd = new GetSettingListCommand(_transport, SettingCountList.RunHoldFormats);
                 cmd.Execute().Wait();
 
                 if (null != cmd.Response)
@@ -1117,9 +1122,9 @@ namespace BrivaZa.Model
         {
             string[] retVal = null;
 
-            if (IsCommandSupported(CommandType.GetSettingListCommand))
+            if (IsCommandSupported(CommandType.SettingList))
             {
-                GetSettingListCommand cmd = new GetSettingListCommand(_transport, SettingCountList.RUNHOLD_SLOT);
+                GetSettingListCommand cmd = new GetSettingListCommand(_transport, SettingCountList.RunHoldSlots);
                 cmd.Execute().Wait();
 
                 if (null != cmd.Response)
@@ -1137,7 +1142,7 @@ namespace BrivaZa.Model
         // **************************************
         public static void SetUserInfo(ITransport transport, string value, byte line)
         {
-            if (IsCommandSupported(CommandType.SetUsernameCommand))
+            if (IsCommandSupported(CommandType.Username))
             {
                 SetUsernameCommand cmd = new SetUsernameCommand(transport, line, value);
                 cmd.Execute().Wait();
@@ -1146,7 +1151,7 @@ namespace BrivaZa.Model
 
         public static void SetBacklight(ITransport transport, uint value)
         {
-            if (IsCommandSupported(CommandType.SetFproBacklightControlCommand))
+            if (IsCommandSupported(CommandType.FproBacklightControl))
             {
                 SetFproBacklightControlCommand cmd = new SetFproBacklightControlCommand(transport, value);
                 cmd.Execute().Wait();
@@ -1155,7 +1160,7 @@ namespace BrivaZa.Model
 
         public static void SetButtonSound(ITransport transport, bool value)
         {
-            if (IsCommandSupported(CommandType.SetButtonSoundCommand))
+            if (IsCommandSupported(CommandType.ButtonSound))
             {
                 SetButtonSoundCommand cmd = new SetButtonSoundCommand(transport, value);
                 cmd.Execute().Wait();
@@ -1164,7 +1169,7 @@ namespace BrivaZa.Model
 
         public static void SetBuzz(ITransport transport, uint value)
         {
-            if (IsCommandSupported(CommandType.SetFproBuzzCommand))
+            if (IsCommandSupported(CommandType.FproBuzz))
             {
                 SetFproBuzzCommand cmd = new SetFproBuzzCommand(transport, value);
                 cmd.Execute().Wait();
@@ -1173,7 +1178,7 @@ namespace BrivaZa.Model
 
         public static void SetCalibPassword(ITransport transport, string value)
         {
-            if (IsCommandSupported(CommandType.SetCalibrationPasswordCommand))
+            if (IsCommandSupported(CommandType.CalibPassword))
             {
                 SetCalibrationPasswordCommand cmd =
                     new SetCalibrationPasswordCommand(transport, value);
@@ -1183,7 +1188,7 @@ namespace BrivaZa.Model
 
         public static void SetCO2Max(ITransport transport, float devValue)
         {
-            if (IsCommandSupported(CommandType.SetCO2MaxCommand))
+            if (IsCommandSupported(CommandType.CO2Max))
             {
                 SetCO2MaxCommand cmd = new SetCO2MaxCommand(transport, devValue);
                 cmd.Execute().Wait();
@@ -1192,7 +1197,7 @@ namespace BrivaZa.Model
 
         public static void SetCOAppValLowerLimit(ITransport transport, string value) //PCACO: Set CO Application Validation Lower Limit
         {
-            if (IsCommandSupported(CommandType.SetCOAppValLowerLimitCommand))
+            if (IsCommandSupported(CommandType.COAppValLowerLimit))
             {
                 // float.Parse uses the current culture and throws FormatException on text it
                 // cannot read, before anything is sent.
@@ -1204,7 +1209,7 @@ namespace BrivaZa.Model
 
         public static void SetCustomFuel(ITransport transport, byte idxFuel, CustomFuelDataPacket pktFuel)
         {
-            if (IsCommandSupported(CommandType.SetCustomFuelCommand))
+            if (IsCommandSupported(CommandType.CustomFuel))
             {
                 SetCustomFuelCommand cmd =
                     new SetCustomFuelCommand(transport, idxFuel, pktFuel);
@@ -1214,7 +1219,7 @@ namespace BrivaZa.Model
 
         public static void SetDateFormat(ITransport transport, bool value)
         {
-            if (IsCommandSupported(CommandType.SetDateFormatCommand))
+            if (IsCommandSupported(CommandType.DateFormat))
             {
                 SetDateFormatCommand cmd = new SetDateFormatCommand(transport, value);
                 cmd.Execute().Wait();
@@ -1222,7 +1227,7 @@ namespace BrivaZa.Model
         }
         public static void SetTimeFormat(ITransport transport, bool value)
         {
-            if (IsCommandSupported(CommandType.SetTimeFormatCommand))
+            if (IsCommandSupported(CommandType.TimeFormat))
             {
                 SetTimeFormatCommand cmd = new SetTimeFormatCommand(transport, value);
                 cmd.Execute().Wait();
@@ -1231,7 +1236,7 @@ namespace BrivaZa.Model
 
         public static void SetDefaultNVData(ITransport transport)
         {
-            if (IsCommandSupported(CommandType.SetDefaultNVDataCommand))
+            if (IsCommandSupported(CommandType.DefaultNVData))
             {
                 SetDefaultNVDataCommand cmd = new SetDefaultNVDataCommand(transport);
                 cmd.Execute().Wait();
@@ -1240,7 +1245,7 @@ namespace BrivaZa.Model
 
         public static void SetEquation(ITransport transport, int idxList)
         {
-            if (IsCommandSupported(CommandType.SetEquationTypeCommand))
+            if (IsCommandSupported(CommandType.EquationType))
             {
                 EquationTypes equationType = (EquationTypes)idxList;
                 SetEquationTypeCommand cmd = new SetEquationTypeCommand(transport, equationType);
@@ -1250,7 +1255,7 @@ namespace BrivaZa.Model
 
         public static void SetFuelIndex(ITransport transport, int value)
         {
-            if (IsCommandSupported(CommandType.SetFuelIndexCommand))
+            if (IsCommandSupported(CommandType.FuelIndex))
             {
                 // Only the low 8 bits are sent. For example, 256 becomes 0.
                 SetFuelIndexCommand cmd = new SetFuelIndexCommand(transport, (byte)value);
@@ -1260,7 +1265,7 @@ namespace BrivaZa.Model
 
         public static void SetInactivityTimeout(ITransport transport, int idxList)
         {
-            if (IsCommandSupported(CommandType.SetInactivityTimeoutCommand))
+            if (IsCommandSupported(CommandType.InactivityTimeout))
             {
                 InactivityTimeouts timeout = (InactivityTimeouts)idxList;
                 SetInactivityTimeoutCommand cmd = new SetInactivityTimeoutCommand(transport, timeout);
@@ -1270,7 +1275,7 @@ namespace BrivaZa.Model
 
         public static void SetLanguage(ITransport transport, int idxList)
         {
-            if (IsCommandSupported(CommandType.SetLanguageCommand))
+            if (IsCommandSupported(CommandType.Language))
             {
                 Languages language = (Languages)idxList;
                 SetLanguageCommand cmd = new SetLanguageCommand(transport, language);
@@ -1280,7 +1285,7 @@ namespace BrivaZa.Model
 
         public static void SetModelNumber(ITransport transport, string modelNum)
         {
-            if (IsCommandSupported(CommandType.SetModelNumberCommand))
+            if (IsCommandSupported(CommandType.ModelNumber))
             {
                 SetModelNumberCommand cmd =
                     new SetModelNumberCommand(transport, modelNum);
@@ -1290,7 +1295,7 @@ namespace BrivaZa.Model
 
         public static void SetNOxMethod(ITransport transport, bool value)
         {
-            if (IsCommandSupported(CommandType.SetNOxMethodCommand))
+            if (IsCommandSupported(CommandType.NOxMethod))
             {
                 SetNOxMethodCommand cmd = new SetNOxMethodCommand(transport, value);
                 cmd.Execute().Wait();
@@ -1299,7 +1304,7 @@ namespace BrivaZa.Model
 
         public static void SetNOxFactor(ITransport transport, float devValue)
         {
-            if (IsCommandSupported(CommandType.SetNOxFactorCommand))
+            if (IsCommandSupported(CommandType.NOxFactor))
             {
                 SetNOxFactorCommand cmd =
                     new SetNOxFactorCommand(transport, devValue);
@@ -1309,7 +1314,7 @@ namespace BrivaZa.Model
 
         public static void SetO2Reference(ITransport transport, PollutantRefO2 pollutant, int value)
         {
-            if (IsCommandSupported(CommandType.SetO2ReferenceCommand))
+            if (IsCommandSupported(CommandType.O2Reference))
             {
                 SetO2ReferenceCommand cmd = new SetO2ReferenceCommand(transport, pollutant, (byte)value);
                 cmd.Execute().Wait();
@@ -1318,7 +1323,7 @@ namespace BrivaZa.Model
 
         public static void SetPollutionUnit(ITransport transport, int idxList)
         {
-            if (IsCommandSupported(CommandType.SetPollutionUnitsCommand))
+            if (IsCommandSupported(CommandType.PollutionUnits))
             {
                 PollutionUnits units = (PollutionUnits)idxList;
                 SetPollutionUnitsCommand cmd = new SetPollutionUnitsCommand(transport, units);
@@ -1328,7 +1333,7 @@ namespace BrivaZa.Model
 
         public static void SetPostPurgePeriod(ITransport transport, int idxList)
         {
-            if (IsCommandSupported(CommandType.SetPostPurgePeriodCommand))
+            if (IsCommandSupported(CommandType.PostPurgePeriod))
             {
                 PostPurgePeriods period = (PostPurgePeriods)idxList;
                 SetPostPurgePeriodCommand cmd = new SetPostPurgePeriodCommand(transport, period);
@@ -1339,7 +1344,7 @@ namespace BrivaZa.Model
         //PressureTypes
         public static void SetPressureType(ITransport transport, int idxList)
         {
-            if (IsCommandSupported(CommandType.SetPressureTypeCommand))
+            if (IsCommandSupported(CommandType.PressureType))
             {
                 PressureTypes type = (PressureTypes)idxList;
                 SetPressureTypeCommand cmd =
@@ -1350,7 +1355,7 @@ namespace BrivaZa.Model
         //PressureUnits
         public static void SetPressureUnit(ITransport transport, int idxList)
         {
-            if (IsCommandSupported(CommandType.SetPressureUnitsCommand))
+            if (IsCommandSupported(CommandType.PressureUnits))
             {
                 PressureUnits units = (PressureUnits)idxList;
                 SetPressureUnitsCommand cmd =
@@ -1361,7 +1366,7 @@ namespace BrivaZa.Model
 
         public static void SetPrintPressure(ITransport transport, bool value)
         {
-            if (IsCommandSupported(CommandType.SetPrintPressureCommand))
+            if (IsCommandSupported(CommandType.PrintPressure))
             {
                 SetPrintPressureCommand cmd = new SetPrintPressureCommand(transport, value);
                 cmd.Execute().Wait();
@@ -1373,7 +1378,7 @@ namespace BrivaZa.Model
         /// </summary>
         public static void SetRTC(ITransport transport, uint devValue)
         {
-            if (IsCommandSupported(CommandType.SetFproRTCCommand))
+            if (IsCommandSupported(CommandType.FproRTC))
             {
                 SetFproRTC_Command cmd =
                     new SetFproRTC_Command(transport, devValue);
@@ -1383,7 +1388,7 @@ namespace BrivaZa.Model
 
         public static void SetRunHoldFormat(ITransport transport, int slot, int value)
         {
-            if (IsCommandSupported(CommandType.SetRunHoldFormatCommand))
+            if (IsCommandSupported(CommandType.RunHoldFormat))
             {
                 SetRunHoldFormatCommand cmd = new SetRunHoldFormatCommand(transport, (byte)slot, (byte)value);
                 cmd.Execute().Wait();
@@ -1392,7 +1397,7 @@ namespace BrivaZa.Model
 
         public static void SetSerialNumber(ITransport transport, string serNum)
         {
-            if (IsCommandSupported(CommandType.SetSerialNumberCommand))
+            if (IsCommandSupported(CommandType.SerialNumber))
             {
                 SetSerialNumberCommand cmd = new SetSerialNumberCommand(transport, serNum);
                 cmd.Execute().Wait();
@@ -1402,7 +1407,7 @@ namespace BrivaZa.Model
         //TemperatureTypes
         public static void SetTemperatureType(ITransport transport, int idxList)
         {
-            if (IsCommandSupported(CommandType.SetTemperatureTypeCommand))
+            if (IsCommandSupported(CommandType.TemperatureType))
             {
                 TemperatureTypes type = (TemperatureTypes)idxList;
                 SetTemperatureTypeCommand cmd = new SetTemperatureTypeCommand(transport, type);
@@ -1413,7 +1418,7 @@ namespace BrivaZa.Model
         //TemperatureUnits
         public static void SetTemperatureUnit(ITransport transport, int idxList)
         {
-            if (IsCommandSupported(CommandType.SetTemperatureUnitsCommand))
+            if (IsCommandSupported(CommandType.TemperatureUnits))
             {
                 TemperatureUnits units = (TemperatureUnits)idxList;
                 SetTemperatureUnitsCommand cmd = new SetTemperatureUnitsCommand(transport, units);
@@ -1429,7 +1434,7 @@ namespace BrivaZa.Model
         /// </summary>
         public static void SetTimeMeter(ITransport transport, TimeMeterTypes meterType, string value)
         {
-            if (IsCommandSupported(CommandType.SetTimeMeterCommand))
+            if (IsCommandSupported(CommandType.TimeMeter))
             {
                 //Strip string of "hours", and "minutes" and any whitespace and store separately
                 //Convert tenths hour to minutes
@@ -1462,7 +1467,7 @@ namespace BrivaZa.Model
 
         public static void SetZoomLevel(ITransport transport, int idxList)
         {
-            if (IsCommandSupported(CommandType.SetZoomLevelCommand))
+            if (IsCommandSupported(CommandType.ZoomLevel))
             {
                 ZoomLevels level = (ZoomLevels)idxList;
                 SetZoomLevelCommand cmd = new SetZoomLevelCommand(transport, level);
@@ -1479,7 +1484,7 @@ namespace BrivaZa.Model
         {
             ushort retID = 0;
 
-            if (IsCommandSupported(CommandType.FSCreateFolderCommand))
+            if (IsCommandSupported(CommandType.CreateFolder))
             {
                 FSCreateFolderCommand cmd = new FSCreateFolderCommand(transport, parentID, name);
                 cmd.Execute().Wait();
@@ -1493,7 +1498,7 @@ namespace BrivaZa.Model
 
         public static void SetDeleteFolder(ITransport transport, ushort uID)
         {
-            if (IsCommandSupported(CommandType.FSDeleteNodeCommand))
+            if (IsCommandSupported(CommandType.DeleteFileFolder))
             {
                 FSDeleteNodeCommand cmd = new FSDeleteNodeCommand(transport, uID);
                 cmd.Execute().Wait();
@@ -1508,7 +1513,7 @@ namespace BrivaZa.Model
         {
             ushort[] uids = { uID };
 
-            if (IsCommandSupported(CommandType.FSDeleteNodeCommand))
+            if (IsCommandSupported(CommandType.DeleteFileFolder))
             {
                 FSDeleteNodeCommand cmd = new FSDeleteNodeCommand(transport, 1, uids, 1);
                 cmd.Execute().Wait();
@@ -1522,10 +1527,10 @@ namespace BrivaZa.Model
 
         public static void SetRenameFolder(ITransport transport, ushort uID, string text)
         {
-            if (IsCommandSupported(CommandType.SetFSNodePropertiesCommand))
+            if (IsCommandSupported(CommandType.FSNodeProperties))
             {
                 SetFSNodePropertiesCommand cmd =
-                    new SetFSNodePropertiesCommand(transport, (byte)FilePropertyTypes.FOLDERNAME, uID, text);
+                    new SetFSNodePropertiesCommand(transport, (byte)FilePropertyTypes.FOLDER_NAME, uID, text);
                 cmd.Execute().Wait();
             }
         }
@@ -1544,7 +1549,7 @@ namespace BrivaZa.Model
         {
             SensorProtectPayload retVal = null;
 
-            if (IsCommandSupported(CommandType.GetSensorProtectCommand))
+            if (IsCommandSupported(CommandType.SensorProtect))
             {
                 GetSensorProtectCommand cmd = new GetSensorProtectCommand(transport, eSensor);
                 cmd.Execute().Wait();
@@ -1565,7 +1570,7 @@ namespace BrivaZa.Model
         {
             Boolean retVal = false;
 
-            if (IsCommandSupported(CommandType.SetSensorProtectCommand))
+            if (IsCommandSupported(CommandType.SensorProtect))
             {
                 SetSensorProtectCommand cmd = new SetSensorProtectCommand(transport, eSensor, bEnable, eLimit);
                 cmd.Execute().Wait();

@@ -1,5 +1,6 @@
 using System;
 using System.Management;
+using System.Linq;
 using System.Timers;
 using System.Threading.Tasks;
 using GalaSoft.MvvmLight;
@@ -63,6 +64,7 @@ namespace BrivaZa.Model
             BootMode = false;
 
             UsbTransport = new USBTransport();
+            BluetoothTransport = new BluetoothTransport();
             Start();
         }
 
@@ -72,6 +74,10 @@ namespace BrivaZa.Model
             // overlapping the next tick. The ten seconds are counted from when each check ends.
             _usbPollTimer.Stop();
             HandleUSBEvent();
+            if (!USBConnected)
+            {
+                PollBluetooth();
+            }
             _usbPollTimer.Start();
         }
 
@@ -231,17 +237,17 @@ namespace BrivaZa.Model
 
                     // After Invalid_Mode the link is closed, so the next event or tick opens it
                     // and asks again.
-                    switch (iip.OperatingMode)
+                    switch (iip.OperatingMode.EnumData)
                     {
-                        case OperatingMode.Invalid_Mode:
+                        case OperatingMode.Disconnected:
                             transport.Stop(); // don't interfere with TSIC306 firmware update
                             isConnected = false;
                             break;
-                        case OperatingMode.Boot_Mode:
-                            BootMode = false;
+                        case OperatingMode.Boot:
+                            BootMode = true;
                             break;
                         default:
-                            BootMode = true;
+                            BootMode = false;
                             break;
                     }
                 }
@@ -257,6 +263,22 @@ namespace BrivaZa.Model
             lock (_usbPollLock)
             {
                 USBConnected = HandleCommEvent(UsbTransport, USBConnected);
+            }
+        }
+
+        /// <summary>
+        /// Until a link is up, takes the port of the first discovered analyzer that has one.
+        /// </summary>
+        private void PollBluetooth()
+        {
+            uint port = 0;
+            if (BluetoothConnected || BluetoothTransport.EnumerateDevices().Any(device => uint.TryParse(device.Port.Replace("COM", ""), out port)))
+            {
+                if (!BluetoothConnected)
+                {
+                    BluetoothTransport.Port = port;
+                }
+                HandleBluetoothEvent();
             }
         }
 

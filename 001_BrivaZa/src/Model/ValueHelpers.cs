@@ -158,7 +158,7 @@ namespace BrivaZa.Model
 		{
 			// Starts as BAD_READING, so a name that doesn't apply to the current equation set
 			// reports bad and formats as "***".
-			ReadingStatus val = ReadingStatus.BAD_READING;
+			ReadingStatus val = ReadingStatus.RS_BAD;
 			switch (name)
 			{
 				case O2:
@@ -248,7 +248,7 @@ namespace BrivaZa.Model
 				case CO2Max:
 					// CO2Max comes from a fuel table rather than a measurement, so it is always OK
 					// under this equation set.
-					if (!dv.JalnolixEquations) val = ReadingStatus.OK;
+					if (!dv.JalnolixEquations) val = ReadingStatus.RS_GOOD;
 					break;
 
 				default:
@@ -301,7 +301,7 @@ namespace BrivaZa.Model
 				case NO2n:
 				case SO2n:
 				case NOxn:
-					units = FormatDV.GetPollutionUnits(PollutionUnits.eUnit_ppm);
+					units = FormatDV.GetPollutionUnits(PollutionUnits.PartsPerMillion);
 					break;
 
 				case Flow:
@@ -318,7 +318,7 @@ namespace BrivaZa.Model
 		public static string FormatDerivedValue(PCA400DerivedValues dv,
 			string name, PollutionUnits pollutionUnits,
 			TemperatureUnits temperatureUnits, float fNOxFactor = 1,
-			PressureUnits pressureUnits = PressureUnits.eUnit_InwC)
+			PressureUnits pressureUnits = PressureUnits.InchesOfWaterColumn)
 		{
 			string strDV = "";
 			// The value and status are both picked by name, so a name added to the switch below
@@ -330,7 +330,7 @@ namespace BrivaZa.Model
 			else new Fuel_Zaltero(dv.FuelCoef.Data);
 			// Decided from the raw ppm value before any unit conversion, and it has an effect only
 			// when ppm is the selected unit.
-			bool bUse50ppmFormat = pollutionUnits == PollutionUnits.eUnit_ppm && dvVal <= 50;
+			bool bUse50ppmFormat = pollutionUnits == PollutionUnits.PartsPerMillion && dvVal <= 50;
 
 			switch (name)
 			{
@@ -363,8 +363,9 @@ namespace BrivaZa.Model
 						string strNO2 = FormatDerivedValue(dv, DerivedValuesHelper.NO2, pollutionUnits, temperatureUnits, fNOxFactor, pressureUnits);
 						float NO_val; float NO2_val;
 
-						if (!float.TryParse(strNO, out NO_val)) NO_val = 0;
-						if (!float.TryParse(strNO2, out NO2_val)) NO2_val = 0;
+						System.Globalization.CultureInfo cultureInfo = new System.Globalization.CultureInfo("en-US");
+						if (!float.TryParse(strNO, System.Globalization.NumberStyles.Float, cultureInfo, out NO_val)) NO_val = 0;
+						if (!float.TryParse(strNO2, System.Globalization.NumberStyles.Float, cultureInfo, out NO2_val)) NO2_val = 0;
 
 						strDV = FormatDV.FormatPollutionNOX(
 							NO2_val, NO_val, dv.Status.NO2Status, dv.Status.NOStatus, pollutionUnits,
@@ -419,7 +420,7 @@ namespace BrivaZa.Model
 				case OilDerive:
 					// Any status other than OK shows "***"; otherwise the value is a yes/no flag,
 					// with 0 meaning "No".
-					if (dv.Status.OilDerivativeStatus != Discovery.ReadingStatus.OK)
+					if (dv.Status.OilDerivativeStatus != Discovery.ReadingStatus.RS_GOOD)
 						strDV = FormatDV.FORMAT_BAD_ABSENT;
 					else
 						strDV = dv.OilDerivative.Data == 0 ? "No" : "Yes";
@@ -461,7 +462,7 @@ namespace BrivaZa.Model
 					break;
 				case CO2Max:
 					if (!dv.JalnolixEquations) strDV = FormatDV.FormatReading(
-						fuelCoefS.CoefCO2Max, ReadingStatus.OK, FormatDV.FMT_CO2_MAX);
+						fuelCoefS.CoefCO2Max, ReadingStatus.RS_GOOD, FormatDV.FMT_CO2_MAX);
 					break;
 
 				default:
@@ -487,17 +488,17 @@ namespace BrivaZa.Model
 
 			switch (eStatus)
 			{
-				case ReadingStatus.OK:
+				case ReadingStatus.RS_GOOD:
 					strRet = fReading.ToString(sFormat, cultureInfo.NumberFormat);
 					break;
-				case ReadingStatus.ABSENT:
-				case ReadingStatus.BAD_READING:
+				case ReadingStatus.RS_ABSENT:
+				case ReadingStatus.RS_BAD:
 					strRet = FORMAT_BAD_ABSENT;
 					break;
-				case ReadingStatus.OVERRANGE:
+				case ReadingStatus.RS_OVERRANGE:
 					strRet = FORMAT_OVERRANGE;
 					break;
-				case ReadingStatus.NotApplicable:
+				case ReadingStatus.RS_CANT_CALC:
 					strRet = FORMAT_CANT_CALC;
 					break;
 				default:
@@ -543,20 +544,20 @@ namespace BrivaZa.Model
 			// over-range instead. Bad, absent and not-applicable statuses keep their own markers.
 			if (StatusNotBadOrAbsent(eStatus) && fGasConc >= 99999.5)
 			{
-				eStatus = ReadingStatus.OVERRANGE;
+				eStatus = ReadingStatus.RS_OVERRANGE;
 			}
 
 			// Index 0 of each format pair is used for every unit except lb/MBtu, which uses index
 			// 1.
 			return FormatDV.FormatReading(fGasConc, eStatus,
-				(eUnits == PollutionUnits.eUnit_lb) ?
+				(eUnits == PollutionUnits.PoundsPerMegaBTU) ?
 					sFormat[1] :
 					sFormat[0]);
 		}
 
 		protected static bool StatusNotBadOrAbsent(ReadingStatus eStatus)
 		{
-			return (eStatus != ReadingStatus.ABSENT && eStatus != ReadingStatus.BAD_READING && eStatus != ReadingStatus.NotApplicable);
+			return (eStatus != ReadingStatus.RS_ABSENT && eStatus != ReadingStatus.RS_BAD && eStatus != ReadingStatus.RS_CANT_CALC);
 		}
 
 		// this method returns a RD of lower status - to the calling function.
@@ -567,18 +568,18 @@ namespace BrivaZa.Model
 		{
 			ReadingStatus eStatus;
 
-			if (eStatus1 == ReadingStatus.FAULT || eStatus2 == ReadingStatus.FAULT)
-				eStatus = ReadingStatus.FAULT;
-			else if (eStatus1 == ReadingStatus.BAD_READING || eStatus2 == ReadingStatus.BAD_READING)
-				eStatus = ReadingStatus.BAD_READING;
-			else if (eStatus1 == ReadingStatus.ABSENT || eStatus2 == ReadingStatus.ABSENT)
-				eStatus = ReadingStatus.ABSENT;
-			else if (eStatus1 == ReadingStatus.NotApplicable || eStatus2 == ReadingStatus.NotApplicable)
-				eStatus = ReadingStatus.NotApplicable;
-			else if (eStatus1 == ReadingStatus.OVERRANGE || eStatus2 == ReadingStatus.OVERRANGE)
-				eStatus = ReadingStatus.OVERRANGE;
+			if (eStatus1 == ReadingStatus.RS_UNKNOWN || eStatus2 == ReadingStatus.RS_UNKNOWN)
+				eStatus = ReadingStatus.RS_UNKNOWN;
+			else if (eStatus1 == ReadingStatus.RS_BAD || eStatus2 == ReadingStatus.RS_BAD)
+				eStatus = ReadingStatus.RS_BAD;
+			else if (eStatus1 == ReadingStatus.RS_ABSENT || eStatus2 == ReadingStatus.RS_ABSENT)
+				eStatus = ReadingStatus.RS_ABSENT;
+			else if (eStatus1 == ReadingStatus.RS_CANT_CALC || eStatus2 == ReadingStatus.RS_CANT_CALC)
+				eStatus = ReadingStatus.RS_CANT_CALC;
+			else if (eStatus1 == ReadingStatus.RS_OVERRANGE || eStatus2 == ReadingStatus.RS_OVERRANGE)
+				eStatus = ReadingStatus.RS_OVERRANGE;
 			else
-				eStatus = ReadingStatus.OK;
+				eStatus = ReadingStatus.RS_GOOD;
 
 			return eStatus;
 		}
@@ -611,12 +612,12 @@ namespace BrivaZa.Model
 					fNoxVal = fNOValue * fNOxFactor;
 				}
 			}
-			if (eNOxStatus == ReadingStatus.OK)
+			if (eNOxStatus == ReadingStatus.RS_GOOD)
 			{
 				// Above 9999 the reading is shown as over-range instead of as a number.
 				if (fNoxVal > 9999)
 				{
-					eNOxStatus = ReadingStatus.OVERRANGE;
+					eNOxStatus = ReadingStatus.RS_OVERRANGE;
 				}
 				ConvertPollution(0f, ref eNOxStatus,
 					eUnits, 0f, dv);
@@ -624,12 +625,12 @@ namespace BrivaZa.Model
 
 			// Small ppm values get one decimal place. The check uses the combined value, so NO 30
 			// + NO2 25 = 55 falls back to the whole-number format.
-			if (eUnits == PollutionUnits.eUnit_ppm && fNoxVal <= 50)
+			if (eUnits == PollutionUnits.PartsPerMillion && fNoxVal <= 50)
 			{
 				sFormat = FormatDV.FMT_POL_NOX_50ppm;
 			}
 			return FormatDV.FormatReading(fNoxVal, eNOxStatus,
-				(eUnits == PollutionUnits.eUnit_lb) ?
+				(eUnits == PollutionUnits.PoundsPerMegaBTU) ?
 					sFormat[1] :
 					sFormat[0]
 					);
@@ -648,7 +649,7 @@ namespace BrivaZa.Model
 			// Pascal values are large enough that index 1, with no decimals, is used for them;
 			// every other unit shows two decimals.
 			return FormatReading(fReading, eStatus,
-				(eUnits == PressureUnits.eUnit_Pascal) ?
+				(eUnits == PressureUnits.Pascals) ?
 					sFormat[1] :
 					sFormat[0]);
 		}
@@ -657,7 +658,7 @@ namespace BrivaZa.Model
 			TemperatureUnits eUnits, string sFormat)
 		{
 			// Readings arrive in °F; e.g. 212 °F becomes (212 - 32) × 5/9 = 100 °C.
-			if (eUnits == TemperatureUnits.eUnit_degC)
+			if (eUnits == TemperatureUnits.Celsius)
 				fReading = (fReading - 32) * (5.0f / 9.0f);
 
 			return FormatReading(fReading, eStatus, sFormat);
@@ -667,7 +668,7 @@ namespace BrivaZa.Model
 			TemperatureUnits eUnits, string sFormat)
 		{
 			// A difference needs no 32° offset, only the scale: a delta of 18 °F becomes 10 °C.
-			if (eUnits == TemperatureUnits.eUnit_degC)
+			if (eUnits == TemperatureUnits.Celsius)
 				fReading *= (5.0f / 9.0f);
 
 			return FormatReading(fReading, eStatus, sFormat);
@@ -683,10 +684,10 @@ namespace BrivaZa.Model
 
 			switch (eUnits)
 			{
-				case TemperatureUnits.eUnit_degC:
+				case TemperatureUnits.Celsius:
 					strRet = "°C";
 					break;
-				case TemperatureUnits.eUnit_degF:
+				case TemperatureUnits.Fahrenheit:
 					strRet = "°F";
 					break;
 				default:
@@ -703,19 +704,19 @@ namespace BrivaZa.Model
 
 			switch (eUnits)
 			{
-				case PressureUnits.eUnit_InwC:
+				case PressureUnits.InchesOfWaterColumn:
 					strRet = "inwc";
 					break;
-				case PressureUnits.eUnit_mbar:
+				case PressureUnits.Millibars:
 					strRet = "mB";
 					break;
-				case PressureUnits.eUnit_Pascal:
+				case PressureUnits.Pascals:
 					strRet = "Pa";
 					break;
-				case PressureUnits.eUnit_hPa:
+				case PressureUnits.HeptoPascals:
 					strRet = "hPa";
 					break;
-				case PressureUnits.eUnit_mmH2O:
+				case PressureUnits.MMH20:
 					strRet = "mmH2O";
 					break;
 				default:
@@ -732,16 +733,16 @@ namespace BrivaZa.Model
 
 			switch (eUnits)
 			{
-				case PollutionUnits.eUnit_ppm:
+				case PollutionUnits.PartsPerMillion:
 					strRet = "ppm";
 					break;
-				case PollutionUnits.eUnit_mg:
+				case PollutionUnits.MilligramsPerCubicMeter:
 					strRet = "mg/m3";
 					break;
-				case PollutionUnits.eUnit_lb:
+				case PollutionUnits.PoundsPerMegaBTU:
 					strRet = "lb/MBtu";
 					break;
-				case PollutionUnits.eUnit_MJ:
+				case PollutionUnits.GramsPerGigaJoule:
 					strRet = "g/GJ";
 					break;
 				default:

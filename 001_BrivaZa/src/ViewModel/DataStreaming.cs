@@ -409,7 +409,7 @@ namespace BrivaZa.ViewModel
                 // Pressure is always formatted in InHg here, while the unit string uses the
                 // configured pressure units.
                 d.LastValueString = DerivedValuesHelper.FormatDerivedValue(values, d.Parameter, _configVm.PollutionUnits, _configVm.TemperatureUnits,
-                    _configVm.NOxFactor, PressureUnits.InHg);
+                    _configVm.NOxFactor, PressureUnits.InchesOfMercury);
 
                 d.UnitString = DerivedValuesHelper.GetUnits(d.Parameter, _configVm.TemperatureUnits,
                     _configVm.PollutionUnits, _configVm.PressureUnits);

@@ -77,10 +77,10 @@ namespace BrivaZa.ViewModel
                 // user's unit settings.
                 d.LastValueString = DerivedValuesHelper.FormatDerivedValue(_dv,
                     d.Parameter,
-                    PollutionUnits.PPM,
-                    TemperatureUnits.F,
+                    PollutionUnits.PartsPerMillion,
+                    TemperatureUnits.Fahrenheit,
                     1f,
-                    PressureUnits.kPa);
+                    PressureUnits.KiloPascals);
             }
         }
     }

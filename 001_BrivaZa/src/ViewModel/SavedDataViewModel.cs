@@ -692,7 +692,7 @@ namespace BrivaZa.ViewModel
                     forDisplay.Add("StartPressString", FormatDV.FormatPressure((float) data.O2, data.Status.PressureStatus, _pressureUnits, FormatDV.FMT_PRESSURE));
                     forDisplay.Add("EndPressString", FormatDV.FormatPressure((float)data.CO, data.Status.PressureStatus, _pressureUnits, FormatDV.FMT_PRESSURE));
                     forDisplay.Add("ChangePressString", FormatDV.FormatPressure((float)data.Tair, data.Status.PressureStatus, _pressureUnits, FormatDV.FMT_PRESSURE));
-                    forDisplay.Add("TestTimeString", FormatDV.FormatReading((float) data.Tstack, ReadingStatus.Good, FormatDV.FMT_TEST_TIME));
+                    forDisplay.Add("TestTimeString", FormatDV.FormatReading((float) data.Tstack, ReadingStatus.RS_GOOD, FormatDV.FMT_TEST_TIME));
 
                     forDisplay.Add("TestTimeUnitsString", "s");
                     if(data.MeasurementMode == MeasurementType.Leakage)

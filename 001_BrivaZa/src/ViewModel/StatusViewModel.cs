@@ -45,19 +45,19 @@ namespace BrivaZa.ViewModel
         /// <summary>
         /// Default used when the saved language setting cannot be parsed as a Languages name.
         /// </summary>
-        private Languages startLanguage = Languages.en;
+        private Languages startLanguage = Languages.English;
 
         //string keys to lookup resource strings for each Language enum
         private Dictionary<Languages, string> cultureTable = new Dictionary<Languages, string>()
         {
-            { Languages.en, "en-US" },
-            { Languages.fr, "fr" },
-            { Languages.es, "es" },
-            { Languages.de, "de" },
-            { Languages.it, "it" },
-            { Languages.da, "da" },
-            { Languages.pl, "pl" },
-            { Languages.nl, "nl" }
+            { Languages.English, "en-US" },
+            { Languages.French, "fr" },
+            { Languages.Spanish, "es" },
+            { Languages.German, "de" },
+            { Languages.Italian, "it" },
+            { Languages.Danish, "da" },
+            { Languages.Polish, "pl" },
+            { Languages.Dutch, "nl" }
         };
 
         #endregion IMMUTABLES
@@ -782,11 +782,11 @@ namespace BrivaZa.ViewModel
         {
             // UserState must be a CommandType. Any other non-null object throws an invalid cast
             // here, and a null throws a null reference.
-            if ((CommandType)e.UserState == CommandType.Programming)
+            if ((CommandType)e.UserState == CommandType.ProgWrite)
             {
                 UpdateStatusTag = "ProgrammingString";
             }
-            else if ((CommandType)e.UserState == CommandType.Verifying)
+            else if ((CommandType)e.UserState == CommandType.ProgVerify)
             {
                 UpdateStatusTag = "VerifyingString";
             }
@@ -850,7 +850,7 @@ namespace BrivaZa.ViewModel
             // English.
             string hourStr = " " + LocRM.GetString("Hours");
             InstrumentTime = CommandsToInstrument.GetTimeMeter(
-                Transport, TimeMeterTypes.InstrumentTime) +
+                Transport, TimeMeterTypes.On) +
                 hourStr;
             PurgePumpTime = CommandsToInstrument.GetTimeMeter(
                 Transport, TimeMeterTypes.PurgePump) +
