@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using BrivaZa.Model;
 using Discovery;
 using Xunit;
 
@@ -41,6 +42,39 @@ namespace Tests
             string path = Path.Combine(Path.GetTempPath(), "instrument-" + Guid.NewGuid() + ".txt");
             File.WriteAllLines(path, lines);
             Environment.SetEnvironmentVariable("INSTRUMENT_IMAGE", path);
+        }
+
+        /// <summary>
+        /// A NUL-terminated string in hex.
+        /// </summary>
+        public static string Text(string text)
+        {
+            return Hex(System.Text.Encoding.ASCII.GetBytes(text + "\0"));
+        }
+
+        /// <summary>
+        /// Opens the instrument, which lists every command (or those given), and reads its
+        /// information as the program does on connecting.
+        /// </summary>
+        public static USBTransport Connect(params string[] lines)
+        {
+            return Connect(Enumerable.Range(0, (int)CommandType.NumberOfCommands).Select(i => (byte)i).ToArray(), lines);
+        }
+
+        public static USBTransport Connect(byte[] supportedCommands, params string[] lines)
+        {
+            var information = new InstrumentInformationPayload
+            {
+                InstrumentModelClass = ModelClass.PCA400,
+                OperatingMode = OperatingMode.Normal,
+                MaximumReceiveSize = (ushort)4096,
+                MaximumTransmitSize = (ushort)4096,
+                VersionString = "2.01.00",
+                SupportedCommands = supportedCommands,
+            };
+            var transport = Usb(lines.Concat(new[] { Line(CommandType.InstrumentTypeStatus, "-", Hex(information)) }).ToArray());
+            Assert.NotNull(CommandsToInstrument.GetInstrumentInformation(transport));
+            return transport;
         }
 
         public static USBTransport Usb(params string[] lines)

@@ -4,7 +4,8 @@
  * vendor's driver. It answers each request frame [type, flags, body] with
  * [type, flags | IsResponse, payload]:
  * - a request with the IsSetterCommand flag stores its body for its type and is answered
- *   Accepted with no payload;
+ *   Accepted with no payload, unless a reply is given for its type and exact body (a folder
+ *   created answers its id);
  * - any other request gets what is stored for its type and request body, else for its type
  *   alone, or NotSupported when nothing is.
  * The store starts, at each Init, from the file that INSTRUMENT_IMAGE names, one entry a line:
@@ -163,9 +164,10 @@ static void answer(const unsigned char *frame, size_t length)
     const unsigned char *body = frame + (length > 2 ? 2 : length);
     size_t body_length = length > 2 ? length - 2 : 0;
 
-    if (flags & FLAG_IS_SETTER)
+    entry_t *e = find_entry(type, 1, body, body_length);
+    if ((flags & FLAG_IS_SETTER) && !(e && e->reply_count))
     {
-        entry_t *e = find_entry(type, 0, NULL, 0);
+        e = find_entry(type, 0, NULL, 0);
         bytes_t stored = { malloc(body_length + 1), body_length };
         if (!e)
             e = add_entry(type);
@@ -179,7 +181,6 @@ static void answer(const unsigned char *frame, size_t length)
         return;
     }
 
-    entry_t *e = find_entry(type, 1, body, body_length);
     if (!e || e->reply_count == 0)
         e = find_entry(type, 0, NULL, 0);
     if (!e || e->reply_count == 0)
