@@ -27,6 +27,11 @@ namespace Discovery
         /// 0xED is never sent by the instrument and lies far from the numbered codes, so it cannot
         /// collide with them.
         /// </summary>
-        Invalid = 0xED /**< Internal use only. */
+        Invalid = 0xED, /**< Internal use only. */
+
+        /// <summary>
+        /// The package file's CRC does not match its contents (found by the PC, not sent).
+        /// </summary>
+        InvalidPackage = 0x0D
     }
 }

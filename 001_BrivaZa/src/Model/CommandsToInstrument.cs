@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
 using Discovery;
@@ -276,6 +277,95 @@ namespace BrivaZa.Model
             }
 
             return success;
+        }
+
+        /// <summary>
+        /// Programs the package at pkgPath into the instrument: the package's CRC and model are
+        /// checked, the instrument goes to boot mode, the flash range is prepared, every block is
+        /// written and then verified, and the instrument goes back to the application through the
+        /// switch and final modes. The worker gets the percentage done and the CommandType of the
+        /// step (ProgWrite or ProgVerify). On failure frc tells why.
+        /// </summary>
+        public static bool FlashApplication(USBTransport transport, string pkgPath, ref BackgroundWorker worker,
+                                            out FlashingResponseCode frc, out ModelClass modelClass)
+        {
+            FlashPkgData pkg = FlashTesting.DeserializeFlashPackage(pkgPath).Data;
+            modelClass = pkg.PkgInstrumentModel;
+
+            if (!pkg.IsCRCValid(pkg.GenerateCRC16()))
+            {
+                frc = FlashingResponseCode.InvalidPackage;
+                return false;
+            }
+            if (null == GetInstrumentInformation(transport))
+            {
+                frc = FlashingResponseCode.CommFailed;
+                return false;
+            }
+            if (devInfo.devModelClass != pkg.PkgInstrumentModel)
+            {
+                frc = FlashingResponseCode.IncompatiblePkg;
+                return false;
+            }
+            if (!ChangeMode(transport, OperatingMode.Boot) || !FlashApplicationCapable())
+            {
+                frc = FlashingResponseCode.ModeChangeFailed;
+                return false;
+            }
+
+            byte[] image = pkg.PkgProgramData.FlashPgmData;
+            GetProgFlashInfoCommand infoCmd = new GetProgFlashInfoCommand(transport);
+            infoCmd.Execute().Wait();
+            if (null == infoCmd.Response)
+            {
+                frc = FlashingResponseCode.CommFailed;
+                return false;
+            }
+            SetProgPrepareCommand prepareCmd = new SetProgPrepareCommand(transport, pkg.PkgStartAddress, (uint)image.Length);
+            prepareCmd.Execute().Wait();
+            frc = (null == prepareCmd.Response) ? FlashingResponseCode.CommFailed : (FlashingResponseCode)prepareCmd.Response.ResponseCode;
+            if (frc != FlashingResponseCode.Success)
+            {
+                return false;
+            }
+
+            int blockSize = (int)(uint)infoCmd.Response.BlockSize;
+            foreach (CommandType step in new[] { CommandType.ProgWrite, CommandType.ProgVerify })
+            {
+                for (int offset = 0; offset < image.Length; offset += blockSize)
+                {
+                    FlashProgramData block = new FlashProgramData((uint)Math.Min(blockSize, image.Length - offset));
+                    Array.Copy(image, offset, block.FlashPgmData, 0, block.FlashPgmData.Length);
+                    uint address = pkg.PkgStartAddress + (uint)offset;
+
+                    ProgWriteVerifyResponsePayload response;
+                    if (step == CommandType.ProgWrite)
+                    {
+                        SetProgWriteCommand writeCmd = new SetProgWriteCommand(transport, address, block);
+                        writeCmd.Execute().Wait();
+                        response = writeCmd.Response;
+                    }
+                    else
+                    {
+                        SetProgVerifyAPayload verifyCmd = new SetProgVerifyAPayload(transport, (int)address, block);
+                        verifyCmd.Execute().Wait();
+                        response = verifyCmd.Response;
+                    }
+                    frc = (null == response) ? FlashingResponseCode.CommFailed : (FlashingResponseCode)response.ResponseCode;
+                    if (frc != FlashingResponseCode.Success)
+                    {
+                        return false;
+                    }
+                    worker.ReportProgress((offset + block.FlashPgmData.Length) * 100 / image.Length, step);
+                }
+            }
+
+            if (!ChangeMode(transport, OperatingMode.Normal) || !ChangeMode(transport, OperatingMode.Final))
+            {
+                frc = FlashingResponseCode.ModeChangeFailed;
+                return false;
+            }
+            return true;
         }
 
         /**

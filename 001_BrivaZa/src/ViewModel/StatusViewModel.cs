@@ -726,31 +726,31 @@ namespace BrivaZa.ViewModel
                         string msg = "";
                         switch (frc)
                         {
-                            case FlashingResponseCode.PackageSignatureTooLong:
+                            case FlashingResponseCode.BadSize:
                             case FlashingResponseCode.InvalidPackage:
                                 msg = LocRM.GetString("PackageCorruptUnableToUpdateInstrumentString");
                                 break;
-                            case FlashingResponseCode.ErrorInChipInstructions:
-                            case FlashingResponseCode.ChipTest:
+                            case FlashingResponseCode.InternalError:
+                            case FlashingResponseCode.EraseFailed:
                                 msg = LocRM.GetString("ProgrammingInterruptedRestartInstrumentString");
                                 break;
-                            case FlashingResponseCode.PackageNotCompatible:
+                            case FlashingResponseCode.IncompatiblePkg:
                                 msg = LocRM.GetString("ProgrammingFailedPackageFileNotMeantForInstrumentString");
                                 break;
-                            case FlashingResponseCode.UnknownModel:
+                            case FlashingResponseCode.IncompatibleCPU:
                                 msg = LocRM.GetString("PackageFileIncompatibleWithThisInstrumentString");
                                 break;
-                            case FlashingResponseCode.NotOpenDevice:
+                            case FlashingResponseCode.CommFailed:
                                 msg = LocRM.GetString("CommunicationFailedProgrammingFailedString");
                                 break;
-                            case FlashingResponseCode.NotReadyToReceive:
+                            case FlashingResponseCode.ModeChangeFailed:
                                 msg = LocRM.GetString("InstrumentCannotBeProgrammedString");
                                 break;
-                            case FlashingResponseCode.PackageVerificationFailed:
+                            case FlashingResponseCode.Failure:
                                 msg = LocRM.GetString("InstrumentFailedToProgramProperlyString");
                                 break;
-                            case FlashingResponseCode.ChipAppPackageIncompatibility:
-                            case FlashingResponseCode.UnknownFirmwareState:
+                            case FlashingResponseCode.CannotProgram:
+                            case FlashingResponseCode.Invalid:
                             default:
                                 msg = LocRM.GetString("ProgrammingFailedUnexpectantlyString");
                                 break;
