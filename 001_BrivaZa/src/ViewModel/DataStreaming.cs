@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
@@ -147,8 +148,8 @@ namespace BrivaZa.ViewModel
                     // A message with no parameters cancels a pending setup.
                     if (action.ParamCount > 0)
                     {
-                        _reportInterval = action.Interval;
-                        _reportDuration = action.Duration;
+                        _reportInterval = (TimeSpan)action.Interval;
+                        _reportDuration = (TimeSpan)action.Duration;
                         _isReportSetup = true;
                     }
                     else
@@ -338,7 +339,7 @@ namespace BrivaZa.ViewModel
                         MarkerStroke = lineColor,
                         CanTrackerInterpolatePoints = true,
                         Title = d.Parameter,
-                        Smooth = true,
+                        InterpolationAlgorithm = InterpolationAlgorithms.CanonicalSpline,
                         YAxisKey = d.Parameter
                     };
                     
@@ -416,7 +417,7 @@ namespace BrivaZa.ViewModel
 
                 float lastValNum;
                 // Text that does not parse, such as a blank or error reading, is stored as 0.
-                if (!float.TryParse(d.LastValueString, out lastValNum)) lastValNum = 0;
+                if (!float.TryParse(d.LastValueString, NumberStyles.Float, CultureInfo.GetCultureInfo("en-US"), out lastValNum)) lastValNum = 0;
                 d.LastValue = lastValNum;
             }
         }

@@ -147,8 +147,8 @@ namespace BrivaZa.ViewModel
             // constructor limits.
             if (0 == Points.Count)
             {
-                Minimum = roundedHighYValue;
-                Maximum = roundedLowYValue;
+                Minimum = roundedLowYValue;
+                Maximum = roundedHighYValue;
             }
             else
             {

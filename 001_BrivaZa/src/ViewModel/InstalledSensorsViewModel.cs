@@ -30,7 +30,7 @@ namespace BrivaZa.ViewModel
         /// IsBSmart is recomputed on every SensorType assignment and is true for every type except
         /// BSmart_Sensor.
         /// </summary>
-        public PCA3_MeasureTypes SensorType { get { return m_sSensorType; } set { Set(ref m_sSensorType, value); IsBSmart = (PCA3_MeasureTypes.BSmart_Sensor != value); } }
+        public PCA3_MeasureTypes SensorType { get { return m_sSensorType; } set { Set(ref m_sSensorType, value); IsBSmart = (PCA3_MeasureTypes.M_NONE != value); } }
         public string Name { get { return m_sName; } set { Set(ref m_sName, value); } }
         public CalibrationStatus Status { get { return m_Status; } set { Set(ref m_Status, value); } }
         public string StatusString { get { return m_sStatusString; } set { Set(ref m_sStatusString, value); } }
@@ -46,9 +46,9 @@ namespace BrivaZa.ViewModel
         /// </summary>
         public InstalledSensorViewModel()
         {
-            SensorType = PCA3_MeasureTypes.No_Sensor;
+            SensorType = PCA3_MeasureTypes.M_NONE;
             Name = "";
-            Status = CalibrationStatus.UNCALIBRATED;
+            Status = CalibrationStatus.MCS_UNCAL;
             StatusString = "";
             CalibrationDate = DateTime.MinValue;
             CalibrationDateString = "";
@@ -86,20 +86,20 @@ namespace BrivaZa.ViewModel
             PCA3_BSmartSensors? type = null;
             switch (sensorType)
             {
-                case PCA3_MeasureTypes.Oxygen:
-                    type = PCA3_BSmartSensors.SO2;
+                case PCA3_MeasureTypes.M_COLO:
+                    type = PCA3_BSmartSensors.BSS_COLO;
                     break;
-                case PCA3_MeasureTypes.CO:
-                    type = PCA3_BSmartSensors.NO2;
+                case PCA3_MeasureTypes.M_COHI:
+                    type = PCA3_BSmartSensors.BSS_COHI;
                     break;
-                case PCA3_MeasureTypes.NO:
-                    type = PCA3_BSmartSensors.CL2;
+                case PCA3_MeasureTypes.M_NO:
+                    type = PCA3_BSmartSensors.BSS_NO;
                     break;
-                case PCA3_MeasureTypes.NH3:
-                    type = PCA3_BSmartSensors.HCL;
+                case PCA3_MeasureTypes.M_NO2:
+                    type = PCA3_BSmartSensors.BSS_NO2;
                     break;
-                case PCA3_MeasureTypes.H2S:
-                    type = PCA3_BSmartSensors.H2S;
+                case PCA3_MeasureTypes.M_SO2:
+                    type = PCA3_BSmartSensors.BSS_SO2;
                     break;
             }
             return type;
@@ -118,11 +118,11 @@ namespace BrivaZa.ViewModel
                     sensor.SensorType = CommandsToInstrument.GetSensorInPosition(Transport, i);
                     // An empty slot is reset to the same state the row constructor gives it, so
                     // stale data from a removed sensor is not shown.
-                    if (PCA3_MeasureTypes.No_Sensor == sensor.SensorType)
+                    if (PCA3_MeasureTypes.M_NONE == sensor.SensorType)
                     {
-                        sensor.Status = CalibrationStatus.UNCALIBRATED;
+                        sensor.Status = CalibrationStatus.MCS_UNCAL;
                         sensor.CalibrationDate = DateTime.MinValue;
-                        sensor.CalibrationSource = PCA3_CalibrationSource.UNKNOWN;
+                        sensor.CalibrationSource = PCA3_CalibrationSource.CS_Unknown;
                         sensor.BSmartString = "";
                     }
                     else
@@ -136,7 +136,7 @@ namespace BrivaZa.ViewModel
                         string bSmart = "";
                         // The identifier is read only when the calibration source is Bsmart and
                         // the sensor type maps to a smart-sensor type.
-                        if (PCA3_CalibrationSource.Bsmart == sensor.CalibrationSource)
+                        if (PCA3_CalibrationSource.CS_BSmart == sensor.CalibrationSource)
                         {
                             PCA3_BSmartSensors? bSmartSensorType = SensorTypeToBsmartType(sensor.SensorType);
                             if (null != bSmartSensorType)

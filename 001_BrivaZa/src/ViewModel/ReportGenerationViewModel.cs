@@ -7,10 +7,10 @@ using GalaSoft.MvvmLight.Messaging;
 using Discovery;
 using System.Collections.Generic;
 using System.IO;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using MigraDoc.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
+using MigraDocCore.DocumentObjectModel.Shapes;
 using System.Resources;
 using BrivaZa.Model;
 
@@ -691,8 +691,8 @@ namespace BrivaZa.ViewModel
                 if (File.Exists(CompanyLogoPath))
                 {
                     //Copy the logo contents into an image object
-                    MigraDoc.DocumentObjectModel.Shapes.Image image;
-                    image = section.Headers.Primary.AddImage(CompanyLogoPath);
+                    MigraDocCore.DocumentObjectModel.Shapes.Image image;
+                    image = section.Headers.Primary.AddImage(MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes.ImageSource.FromFile(CompanyLogoPath));
 
                     image.Height = "2.5cm";
                     image.LockAspectRatio = true;

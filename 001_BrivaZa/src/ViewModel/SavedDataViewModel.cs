@@ -15,7 +15,7 @@ using System.IO;
 using System.Threading.Tasks;
 using System.Threading;
 using log4net;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using GalaSoft.MvvmLight.Ioc;
 using System.Runtime.CompilerServices;
 using System.Collections.Concurrent;
@@ -582,7 +582,7 @@ namespace BrivaZa.ViewModel
             // Every key below is added once per row. Dictionary.Add throws on a duplicate, so a
             // key must never be added both directly and through derivedValues.
             if (data.MeasurementMode == MeasurementType.Combustion
-                || data.MeasurementMode == MeasurementType.Flue_Gas_Diagnostic)
+                || data.MeasurementMode == MeasurementType.CombustionAvg)
             {
                 // put combustion measurement mode data into forDisplay...
                 derivedValues["PercentO2String"] = "O2";
@@ -639,7 +639,7 @@ namespace BrivaZa.ViewModel
                     derivedValues["PercentEAString"] = "EA";
                 }
 
-                if (data.MeasurementMode == MeasurementType.Flue_Gas_Diagnostic)
+                if (data.MeasurementMode == MeasurementType.CombustionAvg)
                 {
                     String strBuff;
                     // An InvalidCastException from Duration or Interval is caught, and the cell
@@ -667,13 +667,13 @@ namespace BrivaZa.ViewModel
             }
 
             if (data.MeasurementMode == MeasurementType.Combustion
-                || data.MeasurementMode == MeasurementType.Flue_Gas_Diagnostic
-                || data.MeasurementMode == MeasurementType.Draft_Flow || data.MeasurementMode == MeasurementType.Draft_Report)                
+                || data.MeasurementMode == MeasurementType.CombustionAvg
+                || data.MeasurementMode == MeasurementType.PressureAndTemp || data.MeasurementMode == MeasurementType.Temperature)                
             {
 
                 // common draft & combustion
                 // put Draft & combustion measurement mode data into forDisplay...
-                if (data.MeasurementMode == MeasurementType.Draft_Flow || data.MeasurementMode == MeasurementType.Draft_Report)
+                if (data.MeasurementMode == MeasurementType.PressureAndTemp || data.MeasurementMode == MeasurementType.Temperature)
                 {
                     derivedValues["DeltaTString"] = "DeltaT";
                 }
@@ -681,9 +681,9 @@ namespace BrivaZa.ViewModel
 
             }
 
-            if(data.MeasurementMode == MeasurementType.Draft_Mode || data.MeasurementMode == MeasurementType.Draft_Flow || data.MeasurementMode == MeasurementType.Leakage || data.MeasurementMode == MeasurementType.Tightness )
+            if(data.MeasurementMode == MeasurementType.Pressure || data.MeasurementMode == MeasurementType.PressureAndTemp || data.MeasurementMode == MeasurementType.PressureLetBy || data.MeasurementMode == MeasurementType.PressureTightness )
             {
-                if (data.MeasurementMode == MeasurementType.Draft_Mode || data.MeasurementMode == MeasurementType.Draft_Flow)
+                if (data.MeasurementMode == MeasurementType.Pressure || data.MeasurementMode == MeasurementType.PressureAndTemp)
                 {
                     derivedValues["PressureString"] = "Pressure";
                 }
@@ -695,11 +695,11 @@ namespace BrivaZa.ViewModel
                     forDisplay.Add("TestTimeString", FormatDV.FormatReading((float) data.Tstack, ReadingStatus.RS_GOOD, FormatDV.FMT_TEST_TIME));
 
                     forDisplay.Add("TestTimeUnitsString", "s");
-                    if(data.MeasurementMode == MeasurementType.Leakage)
+                    if(data.MeasurementMode == MeasurementType.PressureLetBy)
                     {
                         forDisplay.Add("LeakTestType", BrivaZaViewModelBase.LocRM.GetString("LetByString"));
                     }
-                    else if(data.MeasurementMode == MeasurementType.Tightness)
+                    else if(data.MeasurementMode == MeasurementType.PressureTightness)
                     {
                         forDisplay.Add("LeakTestType", BrivaZaViewModelBase.LocRM.GetString("TightnessString"));
                     }                    
@@ -906,7 +906,7 @@ namespace BrivaZa.ViewModel
             FolderNode retval = new FolderNode { Parent = parent, Uid = UID };
             // The root has no properties read from the instrument and gets a fixed name. Every
             // other node's name is asked for by its UID.
-            retval.Name = UID == 0 ? "PCA 400" : CommandsToInstrument.GetNodeProperties(Transport, FilePropertyTypes.FileSystem, UID);
+            retval.Name = UID == 0 ? "PCA 400" : CommandsToInstrument.GetNodeProperties(Transport, FilePropertyTypes.FOLDER_NAME, UID);
 
             List<Node> currentLevel = new List<Node>();
 
@@ -917,7 +917,7 @@ namespace BrivaZa.ViewModel
             if (depth_level <= 2)
             {
                 int count = 0;
-                ushort[] uids = ExecuteQueryFileFolders(UID, (byte)FileType.Folder);
+                ushort[] uids = ExecuteQueryFileFolders(UID, (byte)NodeTypes.FS_FOLDER);
                 if(uids != null) { count = uids.Length; }
                 for (int i = 0; i < count; i++)
                 {
@@ -925,11 +925,11 @@ namespace BrivaZa.ViewModel
                 }
 
                 count = 0;
-                uids = ExecuteQueryFileFolders(UID, (byte)FileType.File);
+                uids = ExecuteQueryFileFolders(UID, (byte)NodeTypes.FS_FILE);
                 if (uids != null) { count = uids.Length; }
                 for (int i = 0; i < count; i++)
                 {
-                    FileNode tempNode = new FileNode { Parent = retval, Uid = uids[i], Name = CommandsToInstrument.GetNodeProperties(Transport, FilePropertyTypes.Name, uids[i]) };
+                    FileNode tempNode = new FileNode { Parent = retval, Uid = uids[i], Name = CommandsToInstrument.GetNodeProperties(Transport, FilePropertyTypes.FILE_NAME, uids[i]) };
                     retval.Items.Add(tempNode);
                 }
 

@@ -1,7 +1,7 @@
 using BrivaZa.Model;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Ioc;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace BrivaZa.ViewModel
 {

@@ -1,0 +1,5 @@
+using System.Reflection;
+
+[assembly: AssemblyTitle("BrivaZa")]
+[assembly: AssemblyVersion(Versioning.VersionInfo.Version)]
+[assembly: AssemblyFileVersion(Versioning.VersionInfo.Version)]
