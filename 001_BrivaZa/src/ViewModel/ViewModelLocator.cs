@@ -143,10 +143,11 @@ namespace BrivaZa.ViewModel
         }
 
         /// <summary>
-        /// Nothing is released here, so registered instances live until the process exits.
+        /// Called on exit: the main view model's cleanup stops the transport.
         /// </summary>
         public static void Cleanup()
         {
+            ServiceLocator.Current.GetInstance<MainViewModel>().Cleanup();
         }
     }
 }
