@@ -235,7 +235,7 @@ namespace BrivaZa.Model
                 {
                     _log.DebugFormat("HandleCommEvent(): Instrument mode is {0}", iip.OperatingMode.EnumData);
 
-                    // After Invalid_Mode the link is closed, so the next event or tick opens it
+                    // After Disconnected the link is closed, so the next event or tick opens it
                     // and asks again.
                     switch (iip.OperatingMode.EnumData)
                     {
