@@ -16,15 +16,7 @@ namespace Tests
 
         private static string Information(OperatingMode mode)
         {
-            return Hex(new InstrumentInformationPayload
-            {
-                InstrumentModelClass = ModelClass.PCA400,
-                OperatingMode = mode,
-                MaximumReceiveSize = (ushort)4096,
-                MaximumTransmitSize = (ushort)4096,
-                VersionString = "2.01.00",
-                SupportedCommands = Enumerable.Range(0, (int)CommandType.NumberOfCommands).Select(i => (byte)i).ToArray(),
-            });
+            return Instrument.Information(mode, AllCommands);
         }
 
         private static FlashPkgData Package(ModelClass model)

@@ -58,23 +58,32 @@ namespace Tests
         /// </summary>
         public static USBTransport Connect(params string[] lines)
         {
-            return Connect(Enumerable.Range(0, (int)CommandType.NumberOfCommands).Select(i => (byte)i).ToArray(), lines);
+            return Connect(AllCommands, lines);
         }
 
         public static USBTransport Connect(byte[] supportedCommands, params string[] lines)
         {
-            var information = new InstrumentInformationPayload
+            var transport = Usb(lines.Concat(new[] { Line(CommandType.InstrumentTypeStatus, "-", Information(OperatingMode.Normal, supportedCommands)) }).ToArray());
+            Assert.NotNull(CommandsToInstrument.GetInstrumentInformation(transport));
+            return transport;
+        }
+
+        public static readonly byte[] AllCommands = Enumerable.Range(0, (int)CommandType.NumberOfCommands).Select(i => (byte)i).ToArray();
+
+        /// <summary>
+        /// The instrument information in hex: a PCA400 in the given mode, listing the given commands.
+        /// </summary>
+        public static string Information(OperatingMode mode, byte[] supportedCommands)
+        {
+            return Hex(new InstrumentInformationPayload
             {
                 InstrumentModelClass = ModelClass.PCA400,
-                OperatingMode = OperatingMode.Normal,
+                OperatingMode = mode,
                 MaximumReceiveSize = (ushort)4096,
                 MaximumTransmitSize = (ushort)4096,
                 VersionString = "2.01.00",
                 SupportedCommands = supportedCommands,
-            };
-            var transport = Usb(lines.Concat(new[] { Line(CommandType.InstrumentTypeStatus, "-", Hex(information)) }).ToArray());
-            Assert.NotNull(CommandsToInstrument.GetInstrumentInformation(transport));
-            return transport;
+            });
         }
 
         public static USBTransport Usb(params string[] lines)
