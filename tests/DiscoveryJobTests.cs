@@ -104,6 +104,7 @@ namespace Tests
 
             var sieg = new Fuel_Sieg(0.66f, 0.009f, 11.7f, 0.001f, 0.0005f, 1f, 2f, "Oil");
             new SetCustomFuelCommand(transport, 3, sieg).Execute().Wait();
+            get = new GetCustomFuelCommand(transport, 3);
             get.Execute().Wait();
             Assert.False(get.Response.FuelData.Data.Jalnolix);
             Assert.Equal(sieg.CoefficientsToArray(), new Fuel_Sieg(get.Response.FuelData.Data).CoefficientsToArray());

@@ -30,8 +30,9 @@ namespace Discovery
         Invalid = 0xED, /**< Internal use only. */
 
         /// <summary>
-        /// The package file's CRC does not match its contents (found by the PC, not sent).
+        /// The package file's CRC does not match its contents. Found by the PC and never sent, so it
+        /// too lies far from the numbered codes.
         /// </summary>
-        InvalidPackage = 0x0D
+        InvalidPackage = 0xEE
     }
 }

@@ -140,6 +140,16 @@ namespace BrivaZa.ViewModel
             }
         }
 
+        private string m_sCalibrateLabel;
+        public string CalibrateLabel
+        {
+            get { return m_sCalibrateLabel; }
+            set
+            {
+                Set(ref m_sCalibrateLabel, value);
+            }
+        }
+
         private string m_sSensorNameLabel;
         public string SensorNameLabel
         {
@@ -326,6 +336,7 @@ namespace BrivaZa.ViewModel
             SetPassLabel = LocRM.GetString("SetPassLabel");
             DisablePassLabel = LocRM.GetString("DisablePassLabel");
             CalibStatusLabel = LocRM.GetString("CalibStatusLabel");
+            CalibrateLabel = LocRM.GetString("CalibrateLabel");
             SensorNameLabel = LocRM.GetString("SensorNameLabel");
             SensorStatusLabel = LocRM.GetString("StatusTabLabel");
             SensorTypeLabel = LocRM.GetString("SensorTypeLabel");

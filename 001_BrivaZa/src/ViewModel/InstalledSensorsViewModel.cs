@@ -28,7 +28,7 @@ namespace BrivaZa.ViewModel
         private bool m_bIsBSmart;
         /// <summary>
         /// IsBSmart is recomputed on every SensorType assignment and is true for every type except
-        /// BSmart_Sensor.
+        /// M_NONE, that is for every occupied slot.
         /// </summary>
         public PCA3_MeasureTypes SensorType { get { return m_sSensorType; } set { Set(ref m_sSensorType, value); IsBSmart = (PCA3_MeasureTypes.M_NONE != value); } }
         public string Name { get { return m_sName; } set { Set(ref m_sName, value); } }

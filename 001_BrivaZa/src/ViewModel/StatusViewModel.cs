@@ -547,7 +547,7 @@ namespace BrivaZa.ViewModel
             m_clockTimer.Elapsed += OnTimerTick;
             m_clockTimer.Start();
 
-            // The choices are the enum names, e.g. "en" or "fr", which ChangeLanguage parses back
+            // The choices are the enum names, e.g. "English" or "French", which ChangeLanguage parses back
             // with Enum.TryParse.
             LanguageChoices = Enum.GetNames(typeof(Languages)).ToList<string>();
 
