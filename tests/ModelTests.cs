@@ -1,5 +1,8 @@
+using System.Collections;
 using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Resources;
 using System.Threading;
 using BrivaZa.Model;
 using Discovery;
@@ -102,6 +105,24 @@ namespace Tests
             Assert.True(read.Jalnolix);
             Assert.Equal(new Fuel_Zaltero(fuel).CoefficientsToArray(), new Fuel_Zaltero(read).CoefficientsToArray());
             Assert.Equal("Biogas", ((string)new Fuel_Zaltero(read).FuelName).TrimEnd((char)0));
+        }
+
+        [Fact]
+        public void EachOfferedLanguageHoldsEveryLabel()
+        {
+            var strings = new ResourceManager("BrivaZa.Resources.Strings", typeof(TransportManager).Assembly);
+            Assert.Equal("Étalonnage", strings.GetString("CalTabLabel", CultureInfo.CreateSpecificCulture("fr")));
+
+            var names = Names(strings, CultureInfo.InvariantCulture);
+            foreach (string culture in new[] { "fr", "es", "de", "it", "da", "pl", "nl" })
+            {
+                Assert.Equal(names, Names(strings, new CultureInfo(culture)));
+            }
+        }
+
+        private static string[] Names(ResourceManager strings, CultureInfo culture)
+        {
+            return strings.GetResourceSet(culture, true, false).Cast<DictionaryEntry>().Select(e => (string)e.Key).OrderBy(k => k).ToArray();
         }
     }
 }
