@@ -271,15 +271,16 @@ namespace BrivaZa.Model
         /// </summary>
         private void PollBluetooth()
         {
-            uint port = 0;
-            if (BluetoothConnected || BluetoothTransport.EnumerateDevices().Any(device => uint.TryParse(device.Port.Replace("COM", ""), out port)))
+            if (!BluetoothConnected)
             {
-                if (!BluetoothConnected)
+                uint port = 0;
+                if (!BluetoothTransport.EnumerateDevices().Any(device => uint.TryParse(device.Port.Replace("COM", ""), out port)))
                 {
-                    BluetoothTransport.Port = port;
+                    return;
                 }
-                HandleBluetoothEvent();
+                BluetoothTransport.Port = port;
             }
+            HandleBluetoothEvent();
         }
 
         private void HandleBluetoothEvent()
