@@ -76,7 +76,7 @@ namespace Tests
             {
                 CalibDate = new RealTimeClock(2026, 1, 2, 3, 4, 5),
                 ValueComputed = 12.5f,
-                ValueString = "12.5\0\0\0\0\0\0",
+                ValueString = "12.5",
                 MeasUnits = "ppm\0",
             };
             var transport = Connect(
@@ -85,7 +85,9 @@ namespace Tests
                 Line(CommandType.PCA3BSmartCalib, Hex(new PCA3BSmartCalibPayload((byte)PCA3_BSmartSensors.BSS_NO)), Hex(new PCA3BSmartCalibPayload(3, false, "ABCDEFGHIJ"))));
 
             Assert.Equal(PCA3_MeasureTypes.M_NO, CommandsToInstrument.GetSensorInPosition(transport, 1));
-            Assert.Equal(12.5f, (float)CommandsToInstrument.GetPCA3Measurement(transport, PCA3_MeasureTypes.M_NO).ValueComputed);
+            var read = CommandsToInstrument.GetPCA3Measurement(transport, PCA3_MeasureTypes.M_NO);
+            Assert.Equal(12.5f, (float)read.ValueComputed);
+            Assert.Equal("ppm", (string)read.MeasUnits);
             Assert.Equal("ABCDEFGHIJ", CommandsToInstrument.GetBSmartString(transport, PCA3_BSmartSensors.BSS_NO));
             Assert.Equal((PCA3_MeasureTypes)255, CommandsToInstrument.GetSensorInPosition(transport, 2));
         }

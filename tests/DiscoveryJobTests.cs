@@ -77,7 +77,8 @@ namespace Tests
         [Fact]
         public void SavedRecordIsReadIntoDerivedValues()
         {
-            var record = new PCA400DerivedValues { O2 = 5.5f, CO = 12f, JalnolixEquations = true, MeasurementMode = MeasurementType.CombustionAvg };
+            var fuel = new Fuel_Zaltero(1, 2, 3, 4, 5, 6, 7, 10, 11, 12, 0.5f, 0.25f, "Sixteen letters!").CustomFuelDataToPacket();
+            var record = new PCA400DerivedValues { O2 = 5.5f, CO = 12f, JalnolixEquations = true, MeasurementMode = MeasurementType.CombustionAvg, FuelCoef = fuel };
             record.CombustEqnOutputs.Zaltero.Eff = 84.5f;
             record.Status.RawData = 2ul;
             var transport = Usb(Line(CommandType.ReadLogFile, "0500", Hex(new FSReadFileResponsePayload(3, record))));
@@ -87,6 +88,8 @@ namespace Tests
 
             Assert.Equal(3, (byte)cmd.Response.LoggedDataVersion);
             Assert.Equal(MeasurementType.CombustionAvg, (MeasurementType)saved.MeasurementMode);
+            Assert.Equal("Sixteen letters!", (string)new Fuel_Zaltero(saved.FuelCoef).FuelName);
+            Assert.Equal(5.5f, (float)saved.O2);
             Assert.Equal(84.5f, (float)saved.CombustEqnOutputs.Zaltero.Eff);
             Assert.Equal(ReadingStatus.RS_ABSENT, saved.Status.O2Status);
         }
@@ -122,7 +125,7 @@ namespace Tests
             string fuels = Hex(new SerializableUInt32((uint)SettingCountList.Fuels));
             var transport = Usb(
                 Line(CommandType.SettingCount, fuels, Hex(new SerializableUInt32(2))),
-                Line(CommandType.SettingList, fuels, "02" + Text("Natural Gas") + Text("Oil")),
+                Line(CommandType.SettingList, fuels, Hex(new SerializableByteCntZeroTermStringArray(new[] { "Natural Gas", "Oil" }))),
                 Line(CommandType.SettingList, Hex(new SerializableUInt32((uint)SettingCountList.CalibRemPeriods)), "02" + Text("Off") + Text("1 month")),
                 Line(CommandType.FuelName, "00", Text("Propane")),
                 Line(CommandType.FuelName, "01", Text("Butane")));
@@ -284,14 +287,14 @@ namespace Tests
         [Fact]
         public void LoopbackTestReturnsWhatWasSent()
         {
-            var sent = new TestPayload(OperatingMode.Boot, true, 7, -2, -300000, 65000, 4000000000u, 1.25f, "twenty", "text\0", new byte[] { 9, 8 });
+            var sent = new TestPayload(OperatingMode.Boot, true, 7, -2, -300000, 65000, 4000000000u, 1.25f, "twenty °C", "text\0", new byte[] { 9, 8 });
             var transport = Usb(Line(CommandType.Test, Hex(sent), Hex(sent)));
-            var cmd = new GetTestCommand(transport, OperatingMode.Boot, true, 7, -2, -300000, 65000, 4000000000u, 1.25f, "twenty", "text\0", new byte[] { 9, 8 });
+            var cmd = new GetTestCommand(transport, OperatingMode.Boot, true, 7, -2, -300000, 65000, 4000000000u, 1.25f, "twenty °C", "text\0", new byte[] { 9, 8 });
             cmd.Execute().Wait();
 
             Assert.Equal(OperatingMode.Boot, (OperatingMode)cmd.Response.TestType);
             Assert.Equal(-300000, (int)cmd.Response.TestInt32);
-            Assert.Equal("twenty", (string)cmd.Response.TestConstSizStr20);
+            Assert.Equal("twenty °C", (string)cmd.Response.TestConstSizStr20);
             Assert.Equal("text", (string)cmd.Response.TestString);
             Assert.Equal(new byte[] { 9, 8 }, (byte[])cmd.Response.TestByteArray);
         }

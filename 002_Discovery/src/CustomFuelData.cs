@@ -139,7 +139,7 @@ namespace Discovery
             {
                 // Lists each character's index, the character itself and its hex code, so padding
                 // nulls can be seen.
-                Console.WriteLine("\t{0:d}, '{1}', 0x{1:x}", i, aryChar[i]);
+                Console.WriteLine("\t{0:d}, '{1}', 0x{2:x}", i, aryChar[i], (int)aryChar[i]);
             }
         }
 
@@ -334,8 +334,9 @@ namespace Discovery
                         bw.Write(aryFuelCoef[i]);
                     }
 
-                    // Writes 17 name bytes at offset 48, which ends at byte 65.
-                    bw.Write((byte[])FuelName);
+                    // Writes the 16 name bytes at offset 48, which ends at byte 64, as the reader
+                    // takes them; the terminator does not fit the packet.
+                    bw.Write((byte[])FuelName, 0, AFuelName.FUEL_NAME_LENGTH);
 
                     // pad out fuel data out.
                     if(memStrm.Length < CustomFuel_Common.FUEL_PACKET_SIZE)
@@ -346,8 +347,6 @@ namespace Discovery
                         }
                     }
 
-                    // The payload is 65 bytes, more than FUEL_PACKET_SIZE of 64, so the padding
-                    // loop is skipped and the buffer is 65 bytes.
                     custFuelPkt.PktBuf = memStrm.ToArray();
                 }
 

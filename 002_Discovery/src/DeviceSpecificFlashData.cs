@@ -48,17 +48,16 @@ namespace Discovery
         /// <returns></returns>
         public static DeviceProgramData GetDeviceData(DerivedInstrumentType devType) {
             // Values defined on 4 Mar 2014
+            // Each call starts from zeros in a new object, so a result is not changed by later calls.
+            devProgInfo = new DeviceProgramData();
             switch (devType) {
-                // devProgInfo is one shared static instance, so every caller receives the same
-                // object and later calls overwrite earlier results.
                 case DerivedInstrumentType.INSTRU_FPRO:
                     devProgInfo.CPUType = 3;
                     devProgInfo.StartOfRange = 0x08004000u;
                     devProgInfo.SizeOfRange = 0x000BC000u;
                     devProgInfo.BlockSize = 1024u;
                     break;
-                // PCA2, PCA3 and any type not listed change nothing, so they return whatever the
-                // previous call left, or zeros if none.
+                // PCA2, PCA3 and any type not listed change nothing, so they return zeros.
                 case DerivedInstrumentType.INSTRU_PCA2:
                 case DerivedInstrumentType.INSTRU_PCA3:
                     break;

@@ -86,8 +86,8 @@ namespace Discovery
 
         public override string ToString() {
             return string.Format(
-                    "[Elec1GainValue({0:g}), Elec1CrossGainValue({1:g}), Elec2GainValue({2:g}), Elec2GainValue({3:g}), CalibDate({4}), CalibSource({5}), FlagElec1OnlyCalib({6})]",
-                    Elec1GainValue, Elec1CrossGainValue, Elec2GainValue, Elec2GainValue, CalibDate.ToString(), CalibSource.ToString(),
+                    "[Elec1GainValue({0:g}), Elec1CrossGainValue({1:g}), Elec2GainValue({2:g}), Elec2CrossGainValue({3:g}), CalibDate({4}), CalibSource({5}), FlagElec1OnlyCalib({6})]",
+                    Elec1GainValue, Elec1CrossGainValue, Elec2GainValue, Elec2CrossGainValue, CalibDate.ToString(), CalibSource.ToString(),
                     FlagElec1OnlyCalib.ToString());
         }
         #endregion

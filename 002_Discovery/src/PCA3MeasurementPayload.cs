@@ -73,8 +73,7 @@ namespace Discovery
         }
 
         /// <summary>
-        /// Serialize writes no padding after ValueString, so its output is shorter than what
-        /// Deserialize expects whenever the string is under 9 bytes.
+        /// ValueString is padded with zeros to the 9 bytes and terminator that Deserialize reads.
         /// </summary>
         public void Serialize(System.IO.BinaryWriter writer)
         {
@@ -89,6 +88,8 @@ namespace Discovery
             this.CalibStatus.Serialize(writer);
             this.ReadStatus.Serialize(writer);
             this.ValueString.Serialize(writer);
+            for (int i = System.Text.Encoding.Default.GetByteCount(this.ValueString.Data); i < 9 + 1; ++i)
+                writer.Write((byte)0);
             this.ADCInOverrideFlag.Serialize(writer);
             this.CalibStaleFlag.Serialize(writer);
             this.CalibSource.Serialize(writer);

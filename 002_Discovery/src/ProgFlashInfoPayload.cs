@@ -71,7 +71,7 @@ namespace Discovery
             return String.Format("CPUType({0:d}), PadValue({1:d}), StartOfRange({2:d}, 0x{2:x}), " +
                 "SizeOfRange({3:d}, 0x{3:x}), BlockSize({4:d}, 0x{4:x}), CpuSpecificData.Length({5:d})",
                 (byte)this.CPUType, (byte)this.PadValue, (uint)this.StartOfRange, (uint)this.SizeOfRange,
-                (uint)this.BlockSize, (byte)this.CpuSpecificData.Data.Length);
+                (uint)this.BlockSize, this.CpuSpecificData.Data.Length);
         }
     }
 }

@@ -29,11 +29,11 @@ namespace Discovery
             // Use the ctor(Stream) instead of ctor(byte[]) because it
             // seems more robust.
             try {
-                using (MemoryStream strMem = new MemoryStream(bitmapData.DataChunkArray)) {
-                    // The image format and size come from the encoded bytes themselves, not from
-                    // any parameter here.
-                    screenBitmap = new Bitmap(strMem);
-                }
+                // The bitmap reads its stream for as long as it lives, so the stream is left open.
+                MemoryStream strMem = new MemoryStream(bitmapData.DataChunkArray);
+                // The image format and size come from the encoded bytes themselves, not from
+                // any parameter here.
+                screenBitmap = new Bitmap(strMem);
             } catch (ArgumentNullException) {
                 errCode = 1;
             } catch (EndOfStreamException) {

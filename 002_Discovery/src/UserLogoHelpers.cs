@@ -18,7 +18,7 @@ namespace Discovery
             {
                 string extStr = Path.GetExtension(filePath).TrimStart('.');
 
-                if ((extStr.ToLower() == "bmp") || (extStr.ToLower() == "exig") ||
+                if ((extStr.ToLower() == "bmp") || (extStr.ToLower() == "exif") ||
                     (extStr.ToLower() == "jpg") || (extStr.ToLower() == "png") ||
                     (extStr.ToLower() == "tiff"))
                 {

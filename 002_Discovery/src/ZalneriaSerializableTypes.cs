@@ -107,7 +107,7 @@ namespace Discovery
                 throw new InvalidOperationException(string.Format("String must be encodable in {0} bytes.", ConstantSize));
             }
 
-            Encoding.UTF8.GetBytes(this.Data, 0, size, toWrite, 0);
+            Encoding.UTF8.GetBytes(this.Data, 0, this.Data.Length, toWrite, 0);
 
             writer.Write(toWrite);
         }
@@ -812,7 +812,7 @@ namespace Discovery
         }
 
         /// <summary>
-        /// Strings are written without zero terminators, unlike what Deserialize expects.
+        /// Each string is written with the zero terminator that Deserialize expects.
         /// </summary>
         public override void Serialize(BinaryWriter writer)
         {
@@ -823,6 +823,7 @@ namespace Discovery
                 for (int x = 0; x < this.Data.Length; ++x)
                 {
                     writer.Write(System.Text.Encoding.Default.GetBytes(this.Data[x]));
+                    writer.Write((byte)0);
                 }
             }
             else
