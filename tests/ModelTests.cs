@@ -79,18 +79,25 @@ namespace Tests
         public void CsvFileReadsBack()
         {
             var path = Path.GetTempFileName();
-            var row = new CsvRow { "O2", "4.5", "say \"hi\"", "", "a" + CultureInfo.CurrentCulture.TextInfo.ListSeparator + "b" };
+            var row = new CsvRow { "O2", "4.5", "say \"hi\"", "", "a" + CultureInfo.CurrentCulture.TextInfo.ListSeparator + "b", "two" + System.Environment.NewLine + "lines", "" };
+            var rows = new[] { row, new CsvRow { "" }, new CsvRow { "end" } };
             using (var writer = new CsvFileWriter(File.Create(path)))
             {
-                writer.WriteRow(row);
+                foreach (var written in rows)
+                {
+                    writer.WriteRow(written);
+                }
             }
-            var read = new CsvRow();
             using (var reader = new CsvFileReader(path))
             {
-                Assert.True(reader.ReadRow(read));
+                foreach (var written in rows)
+                {
+                    var read = new CsvRow();
+                    Assert.True(reader.ReadRow(read));
+                    Assert.Equal(written, read);
+                }
+                Assert.False(reader.ReadRow(new CsvRow()));
             }
-
-            Assert.Equal(row, read);
         }
 
         [Fact]

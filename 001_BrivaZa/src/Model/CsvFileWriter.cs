@@ -48,9 +48,9 @@ namespace BrivaZa.Model
                 // Enclose in quotes and double up any double quotes
                 if (!string.IsNullOrEmpty(value))
                 {
-                    // Only values containing a quote or the separator are quoted; a value with an
-                    // embedded newline is written bare and will split into two lines on reading.
-                    if (value.IndexOfAny(new char[] { '"', _listSeparator }) != -1)
+                    // Values containing a quote, the separator or a line break are quoted, so a
+                    // value with an embedded newline stays one field on reading.
+                    if (value.IndexOfAny(new char[] { '"', _listSeparator, '\r', '\n' }) != -1)
                         builder.AppendFormat("\"{0}\"", value.Replace("\"", "\"\""));
                     else
                         builder.Append(value);
@@ -87,26 +87,26 @@ namespace BrivaZa.Model
         public bool ReadRow(CsvRow row)
         {
             row.LineText = ReadLine();
-            // An empty line ends reading just like end of file, so a blank line in the middle of a
-            // file stops the caller's loop early.
-            if (string.IsNullOrEmpty(row.LineText)) return false;
+            // Only the end of the file ends reading; an empty line is a row of one empty value.
+            if (row.LineText == null) return false;
 
             int pos = 0;
             int rows = 0;
 
-            while (pos < row.LineText.Length)
+            while (pos <= row.LineText.Length)
             {
                 string value;
 
                 // Special handling for quoted field
-                if (row.LineText[pos] == '"')
+                if (pos < row.LineText.Length && row.LineText[pos] == '"')
                 {
                     // Skip initial quote
                     pos++;
 
                     // Parse quoted value
                     int start = pos;
-                    while (pos < row.LineText.Length)
+                    // A quoted value may hold a line break, so it goes on in the next line.
+                    while (pos < row.LineText.Length || (!EndOfStream && (row.LineText += Environment.NewLine + ReadLine()) != null))
                     {
                         // Test for quote character
                         if (row.LineText[pos] == '"')
@@ -126,7 +126,7 @@ namespace BrivaZa.Model
                         }
                         pos++;
                     }
-                    // If the closing quote is missing, the value runs to the end of the line.
+                    // If the closing quote is missing, the value runs to the end of the file.
                     value = row.LineText.Substring(start, pos - start);
                     // Doubled quotes are collapsed here, after the value is cut, so "a""b" yields
                     // a"b.
@@ -151,10 +151,12 @@ namespace BrivaZa.Model
                 // Eat up to and including next comma
                 while (pos < row.LineText.Length && row.LineText[pos] != _listSeparator)
                     pos++;
-                // Skip the separator itself; a trailing separator ends the loop without adding an
-                // empty last column.
+                // Skip the separator itself; a trailing separator is followed by an empty last
+                // column. The end of the line ends the row.
                 if (pos < row.LineText.Length)
                     pos++;
+                else
+                    break;
             }
             // Delete any unused items
             while (row.Count > rows)

@@ -294,18 +294,18 @@ namespace BrivaZa.Model
 
         /// <summary>
         /// UsbTransport is disposed only on the Dispose path. Stop runs on both the Dispose and the
-        /// finalizer paths.
+        /// finalizer paths, first, so no tick or event reaches a disposed transport.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
             if (!disposedValue)
             {
+                Stop();
                 if (disposing)
                 {
                     UsbTransport.Dispose();
                 }
 
-                Stop();
                 disposedValue = true;
             }
         }

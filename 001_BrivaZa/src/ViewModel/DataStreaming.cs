@@ -407,10 +407,9 @@ namespace BrivaZa.ViewModel
 
             foreach (GraphData d in GraphList)
             {
-                // Pressure is always formatted in InHg here, while the unit string uses the
-                // configured pressure units.
+                // Pressure is formatted in the configured pressure units, as the unit string is.
                 d.LastValueString = DerivedValuesHelper.FormatDerivedValue(values, d.Parameter, _configVm.PollutionUnits, _configVm.TemperatureUnits,
-                    _configVm.NOxFactor, PressureUnits.InchesOfMercury);
+                    _configVm.NOxFactor, _configVm.PressureUnits);
 
                 d.UnitString = DerivedValuesHelper.GetUnits(d.Parameter, _configVm.TemperatureUnits,
                     _configVm.PollutionUnits, _configVm.PressureUnits);

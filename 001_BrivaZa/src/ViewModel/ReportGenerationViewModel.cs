@@ -444,11 +444,12 @@ namespace BrivaZa.ViewModel
             }
         }
         /// <summary>
-        /// Generate is enabled only when the report has a non-empty name.
+        /// Generate is enabled only when a live reading has started the report and the report has
+        /// a non-empty name.
         /// </summary>
         private bool CanGenerateReport( ) 
         { 
-            return !string.IsNullOrEmpty( ReportName ); 
+            return _reportInitialized && !string.IsNullOrEmpty( ReportName ); 
         }
         private void ResetDefaults( )
         {
@@ -459,8 +460,8 @@ namespace BrivaZa.ViewModel
             _reportDoc = CreateDocument( );
         }
         /// <summary>
-        /// Runs both from the Generate command and when the final live message arrives. It assumes
-        /// _reportDoc was created by an earlier live message. Afterwards it resets all per-report
+        /// Runs both from the Generate command and when the final live message arrives, once a live
+        /// message has created _reportDoc. Afterwards it resets all per-report
         /// state, so the next incoming reading starts a fresh document.
         /// </summary>
         private void FinishReport( )
@@ -535,12 +536,12 @@ namespace BrivaZa.ViewModel
             ReportStatusLabel = "";
             SelectionEnabled = true;
             ParameterSelectionCheck(false);
-            // Clearing ToReport does not rebuild _reportParams. That list is replaced only when
-            // ParameterSelectionCheck(true) is called.
+            // Clearing each ToReport rebuilds _reportParams through ParameterSelectionCheck(true),
+            // down to an empty list.
             foreach (GraphData g in GraphList)
                 g.ToReport = false;
-            // Restoring the defaults goes through the setters. Because _wasSent is already false
-            // here, they send only if _reportParams is still non-empty.
+            // Restoring the defaults goes through the setters, which send them with the count of
+            // zero when clearing a parameter sent it.
             SelectedDuration = DurationChoices[0];
             SelectedInterval = IntervalChoices[0];
         }
@@ -908,7 +909,7 @@ namespace BrivaZa.ViewModel
                 }
                 else
                 {
-                    string value = DerivedValuesHelper.FormatDerivedValue( _dv, _reportParams[prev].Parameter, _configVm.PollutionUnits, _configVm.TemperatureUnits, NOxFactor );
+                    string value = DerivedValuesHelper.FormatDerivedValue( _dv, _reportParams[prev].Parameter, _configVm.PollutionUnits, _configVm.TemperatureUnits, NOxFactor, _configVm.PressureUnits );
                     row.Cells[i].AddParagraph( value );
                 }
             }

@@ -228,7 +228,8 @@ namespace BrivaZa.ViewModel
             if(_taskGenerateFolders != null)
             {
                 _cts.Cancel();
-                _taskGenerateFolders.Wait();
+                // WaitAny does not rethrow a fault or cancellation on the finalizer thread.
+                Task.WaitAny(_taskGenerateFolders);
 
             }
         }
@@ -376,7 +377,8 @@ namespace BrivaZa.ViewModel
 
         private void _DownloadAll()
         {
-            if (_bwDownloadData.IsBusy == false)
+            // Without a folder tree, from no instrument or no refresh yet, there is nothing to export.
+            if (_bwDownloadData.IsBusy == false && FolderList != null)
             {
                 // FolderList[0] is the root node built by GenerateFolders, so the whole tree is
                 // exported.
@@ -399,7 +401,8 @@ namespace BrivaZa.ViewModel
             // With no file chosen, the label is left as it was and the reset timer is not started.
             if (_isDownload == true)
             {
-                if ((bool)e.Result)
+                // A worker that threw has no result and counts as a failed download.
+                if (e.Error == null && (bool)e.Result)
                 {
                     DownloadProgressLabel = BrivaZaViewModelBase.LocRM.GetString("DownloadComplete"); 
                 }
@@ -470,6 +473,10 @@ namespace BrivaZa.ViewModel
                         }
                     }
                 }
+                else
+                {
+                    outputStream.Dispose();
+                }
                 // The download counts as successful only when every file counted in the branch was
                 // read. An early stop in GetDataRecords, or a branch with no files, gives false
                 // when some files were counted, and true for an empty branch only when zero were
@@ -526,6 +533,8 @@ namespace BrivaZa.ViewModel
                 while (!response.Complete)
                 {
                     response = CommandsToInstrument.GetDirList(Transport, parentID, type, startEntry);
+                    // A page that does not come keeps the listing read so far.
+                    if (response == null) break;
 
                     // Each extra page grows the array to the old length plus the new page's count,
                     // with the old entries copied first and the new ones after them.
@@ -912,8 +921,9 @@ namespace BrivaZa.ViewModel
 
             currentLevel.Add(retval);                                      
 
-            // depth_level limits how far down the tree the recursion goes. Folders are listed
-            // before files, so sub folders come first in Items.
+            // depth_level limits how far down the tree the recursion goes; a deeper folder is shown
+            // without its contents. Folders are listed before files, so sub folders come first in
+            // Items.
             if (depth_level <= 2)
             {
                 int count = 0;
@@ -932,11 +942,8 @@ namespace BrivaZa.ViewModel
                     FileNode tempNode = new FileNode { Parent = retval, Uid = uids[i], Name = CommandsToInstrument.GetNodeProperties(Transport, FilePropertyTypes.FILE_NAME, uids[i]) };
                     retval.Items.Add(tempNode);
                 }
-
-
-                return currentLevel;
             }
-            return null;
+            return currentLevel;
 
         }
 

@@ -592,8 +592,12 @@ namespace BrivaZa.ViewModel
                 //set thread's culture to this
                 Thread.CurrentThread.CurrentCulture = culture;
                 // The UI culture decides which resource set LocRM reads; CurrentCulture decides
-                // number and date formatting. Both apply only to the calling thread.
+                // number and date formatting.
                 Thread.CurrentThread.CurrentUICulture = culture;
+                // Threads that set no culture of their own, such as the timer's and the update
+                // worker's, take these.
+                CultureInfo.DefaultThreadCurrentCulture = culture;
+                CultureInfo.DefaultThreadCurrentUICulture = culture;
 
                 //notify that culture has changed
                 ChangeLanguageMessage message = new ChangeLanguageMessage();
@@ -721,7 +725,19 @@ namespace BrivaZa.ViewModel
                     Transport.Stop();
 
                     //wrap in feedback to UI for status returns
-                    if (!CommandsToInstrument.FlashApplication(Transport.UsbTransport, path, ref bwSoftwareUpdate, out frc, out mc))
+                    bool flashed;
+                    try
+                    {
+                        flashed = CommandsToInstrument.FlashApplication(Transport.UsbTransport, path, ref bwSoftwareUpdate, out frc, out mc);
+                    }
+                    catch
+                    {
+                        // The transport restarts before the exception reaches the completion
+                        // handler as e.Error.
+                        Transport.Start();
+                        throw;
+                    }
+                    if (!flashed)
                     {
                         string msg = "";
                         switch (frc)
@@ -767,8 +783,7 @@ namespace BrivaZa.ViewModel
                         _log.Info("Firmware update success");
                     }
 
-                    // The transport restarts on both success and failure. An exception thrown by
-                    // FlashApplication would skip this restart.
+                    // The transport restarts on both success and failure.
                     Transport.Start();
                 }
                 else
@@ -803,17 +818,19 @@ namespace BrivaZa.ViewModel
             UpdateProgress = 0;
             Transport.FirmwareUpdate = false;
 
-            // The outcome is shown only when progress set a status. A run that never reported
-            // progress, such as a cancelled dialog or an early failure, ends silently.
-            if (!String.IsNullOrEmpty(UpdateStatus))
+            // The outcome is shown when progress set a status or the update failed. A run that
+            // never reported progress and did not fail, such as a cancelled dialog, ends silently.
+            // e.Result is read only when DoWork did not throw, as it rethrows e.Error.
+            if (!String.IsNullOrEmpty(UpdateStatus) || e.Error != null || e.Result is String)
             {
-                // A string result is an error message from DoWork; success leaves the result null.
-                if (e.Result is String)
+                // An exception or a string result is an error message from DoWork; success leaves
+                // the result null.
+                if (e.Error != null || e.Result is String)
                 {
                     UpdateStatusTag = "ErrorUpdateInstrumentString";
                     // The localized error message is used as the dialog caption, and the detailed
                     // message with its code as the body.
-                    System.Windows.MessageBox.Show((String)e.Result, UpdateStatus);
+                    System.Windows.MessageBox.Show(e.Error != null ? e.Error.Message : (String)e.Result, UpdateStatus);
                 }
                 else
                 {
