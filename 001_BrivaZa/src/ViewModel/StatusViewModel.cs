@@ -725,66 +725,60 @@ namespace BrivaZa.ViewModel
                     Transport.Stop();
 
                     //wrap in feedback to UI for status returns
-                    bool flashed;
                     try
                     {
-                        flashed = CommandsToInstrument.FlashApplication(Transport.UsbTransport, path, ref bwSoftwareUpdate, out frc, out mc);
-                    }
-                    catch
-                    {
-                        // The transport restarts before the exception reaches the completion
-                        // handler as e.Error.
-                        Transport.Start();
-                        throw;
-                    }
-                    if (!flashed)
-                    {
-                        string msg = "";
-                        switch (frc)
+                        if (!CommandsToInstrument.FlashApplication(Transport.UsbTransport, path, ref bwSoftwareUpdate, out frc, out mc))
                         {
-                            case FlashingResponseCode.BadSize:
-                            case FlashingResponseCode.InvalidPackage:
-                                msg = LocRM.GetString("PackageCorruptUnableToUpdateInstrumentString");
-                                break;
-                            case FlashingResponseCode.InternalError:
-                            case FlashingResponseCode.EraseFailed:
-                                msg = LocRM.GetString("ProgrammingInterruptedRestartInstrumentString");
-                                break;
-                            case FlashingResponseCode.IncompatiblePkg:
-                                msg = LocRM.GetString("ProgrammingFailedPackageFileNotMeantForInstrumentString");
-                                break;
-                            case FlashingResponseCode.IncompatibleCPU:
-                                msg = LocRM.GetString("PackageFileIncompatibleWithThisInstrumentString");
-                                break;
-                            case FlashingResponseCode.CommFailed:
-                                msg = LocRM.GetString("CommunicationFailedProgrammingFailedString");
-                                break;
-                            case FlashingResponseCode.ModeChangeFailed:
-                                msg = LocRM.GetString("InstrumentCannotBeProgrammedString");
-                                break;
-                            case FlashingResponseCode.Failure:
-                                msg = LocRM.GetString("InstrumentFailedToProgramProperlyString");
-                                break;
-                            case FlashingResponseCode.CannotProgram:
-                            case FlashingResponseCode.Invalid:
-                            default:
-                                msg = LocRM.GetString("ProgrammingFailedUnexpectantlyString");
-                                break;
+                            string msg = "";
+                            switch (frc)
+                            {
+                                case FlashingResponseCode.BadSize:
+                                case FlashingResponseCode.InvalidPackage:
+                                    msg = LocRM.GetString("PackageCorruptUnableToUpdateInstrumentString");
+                                    break;
+                                case FlashingResponseCode.InternalError:
+                                case FlashingResponseCode.EraseFailed:
+                                    msg = LocRM.GetString("ProgrammingInterruptedRestartInstrumentString");
+                                    break;
+                                case FlashingResponseCode.IncompatiblePkg:
+                                    msg = LocRM.GetString("ProgrammingFailedPackageFileNotMeantForInstrumentString");
+                                    break;
+                                case FlashingResponseCode.IncompatibleCPU:
+                                    msg = LocRM.GetString("PackageFileIncompatibleWithThisInstrumentString");
+                                    break;
+                                case FlashingResponseCode.CommFailed:
+                                    msg = LocRM.GetString("CommunicationFailedProgrammingFailedString");
+                                    break;
+                                case FlashingResponseCode.ModeChangeFailed:
+                                    msg = LocRM.GetString("InstrumentCannotBeProgrammedString");
+                                    break;
+                                case FlashingResponseCode.Failure:
+                                    msg = LocRM.GetString("InstrumentFailedToProgramProperlyString");
+                                    break;
+                                case FlashingResponseCode.CannotProgram:
+                                case FlashingResponseCode.Invalid:
+                                default:
+                                    msg = LocRM.GetString("ProgrammingFailedUnexpectantlyString");
+                                    break;
+                            }
+                            // The numeric code is appended so that causes sharing one message can
+                            // still be told apart, e.g. "...\nCode: 7".
+                            e.Result = msg + "\nCode: " + (int)frc;
+                            _log.WarnFormat("Firmware update fail: {0}", (int)frc);
                         }
-                        // The numeric code is appended so that causes sharing one message can
-                        // still be told apart, e.g. "...\nCode: 7".
-                        e.Result = msg + "\nCode: " + (int)frc;
-                        _log.WarnFormat("Firmware update fail: {0}", (int)frc);
+                        else
+                        {
+                            e.Result = null;
+
+                            _log.Info("Firmware update success");
+                        }
                     }
-                    else
+                    finally
                     {
-                        e.Result = null;
-
-                        _log.Info("Firmware update success");
+                        // The transport restarts on success, on failure and on an exception,
+                        // which reaches the completion handler as e.Error.
+                        Transport.Start();
                     }
-
-                    // The transport restarts on both success and failure.
-                    Transport.Start();
                 }
                 else
                 {
@@ -820,12 +814,12 @@ namespace BrivaZa.ViewModel
 
             // The outcome is shown when progress set a status or the update failed. A run that
             // never reported progress and did not fail, such as a cancelled dialog, ends silently.
-            // e.Result is read only when DoWork did not throw, as it rethrows e.Error.
-            if (!String.IsNullOrEmpty(UpdateStatus) || e.Error != null || e.Result is String)
+            // An exception or a string result is an error message from DoWork; success leaves the
+            // result null. e.Result is read only when DoWork did not throw, as it rethrows e.Error.
+            bool failed = e.Error != null || e.Result is String;
+            if (!String.IsNullOrEmpty(UpdateStatus) || failed)
             {
-                // An exception or a string result is an error message from DoWork; success leaves
-                // the result null.
-                if (e.Error != null || e.Result is String)
+                if (failed)
                 {
                     UpdateStatusTag = "ErrorUpdateInstrumentString";
                     // The localized error message is used as the dialog caption, and the detailed
