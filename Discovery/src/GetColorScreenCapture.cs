@@ -19,7 +19,7 @@ namespace Discovery
 		{
 			// Tracing is on for every capture, so each packet writes several trace lines.
 			bool bDebug = true;
-			SerialChunkedPayload payLodResult = null;
+			SerialChunkedPayload payloadResult = null;
 
 			List<byte> lstReceived = new List<byte>();
 			// The one-byte chunk sets the requested chunk size of 1 on every request; the
@@ -41,32 +41,32 @@ namespace Discovery
 				if (bDebug) Trace.WriteLine("PKT sent: iPkt=" + iPkt + " chunkStartOffset=" + chunkStartOffset + " pktData.DataChunkArray.Length=" + pktData.DataChunkArray.Length + " flagLastPkt=" + flagLastPkt);
 				GetColorScreenCapture_APayload commandGet = new GetColorScreenCapture_APayload(transportItem, chunkStartOffset, pktData.DataChunkArray.Length, flagLastPkt, ref pktData);
 				commandGet.Execute().Wait();
-				payLodResult = commandGet.Response;
-				if (payLodResult == null)
+				payloadResult = commandGet.Response;
+				if (payloadResult == null)
 				{
 					// Leaves bitmapData untouched and returns null so the caller can tell the
 					// capture failed.
 					break;
 				}
-				if (bDebug) Trace.WriteLine("Received response: " + payLodResult.ToString());
+				if (bDebug) Trace.WriteLine("Received response: " + payloadResult.ToString());
 
-				sizDataChunk = payLodResult.ChunkSize.Data;
-				flagLastPkt = payLodResult.FlagTransferFinished.Data;
-				lstReceived.AddRange(payLodResult.ChunkData.Data.DataChunkArray);
+				sizDataChunk = payloadResult.ChunkSize.Data;
+				flagLastPkt = payloadResult.FlagTransferFinished.Data;
+				lstReceived.AddRange(payloadResult.ChunkData.Data.DataChunkArray);
 				// The next request asks from the end of the bytes received so far, e.g. 0, then
 				// 200 after a 200-byte chunk.
 				chunkStartOffset += sizDataChunk;
 			}
 
 			// Only use valid data if Response contains payload data.
-			if (payLodResult != null)
+			if (payloadResult != null)
 			{
 				// Bytes are only copied out when the last response was not null.
 				bitmapData.DataChunkArray = lstReceived.ToArray();
 				if (bDebug) Trace.WriteLine("Xmit Done: receivedData.Count=" + lstReceived.Count + " pktData.Length=" + pktData.DataChunkArray.Length);
 			}
 
-			return payLodResult;
+			return payloadResult;
 		}
 	}
 
@@ -78,8 +78,8 @@ namespace Discovery
 		/// <summary>
 		/// The offset is cast to UInt32 and the size to UInt16, so sizes above 65535 wrap.
 		/// </summary>
-		public GetColorScreenCapture_APayload(ITransport transport, int chunkStartOffset, int chunkSize, bool flagLastPkt, ref DataChunk chunktData)
-			: base(transport, new SerialChunkedPayload((UInt32)chunkStartOffset, (UInt16)chunkSize, flagLastPkt, chunktData))
+		public GetColorScreenCapture_APayload(ITransport transport, int chunkStartOffset, int chunkSize, bool flagLastPkt, ref DataChunk chunkData)
+			: base(transport, new SerialChunkedPayload((UInt32)chunkStartOffset, (UInt16)chunkSize, flagLastPkt, chunkData))
 		{
 		}
 		#region Command

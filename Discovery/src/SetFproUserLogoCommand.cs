@@ -33,20 +33,20 @@ namespace Discovery
 		public static EmptyPayload SendSetPayloadInPackets(ITransport transportItem , UserLogoData userLogoData)
 		{
 			bool bDebug = false;
-			EmptyPayload payLodResult = null;
+			EmptyPayload payloadResult = null;
 
 			if (bDebug) Trace.WriteLine("Args: userLogoData.ActualWidth=" + userLogoData.UserLogoDim.ActualWidth + " userLogoData.ActualHeight=" + userLogoData.UserLogoDim.ActualHeight + " userLogoData.ArrayLength=" + userLogoData.UserLogoArray.Length);
 
 			// Calc number of packets needed ...
-			payLodResult = null;
+			payloadResult = null;
 			// Each packet holds at most 250 bytes of the combined header and image stream.
 			int sizDataChunk = 250; // size of payload data chunk
 			int sizUserLogoArray = userLogoData.UserLogoArray.Length;
 			// The header is width and height, 2 bytes each, so 4 bytes total.
 			int sizUserLogoHeader = 2 * sizeof(System.UInt16);
 			// Rounds up: a 1000-byte image gives (4 + 1000 + 249) / 250 = 5 packets.
-			int numPayLod = (sizUserLogoHeader + sizUserLogoArray + sizDataChunk - 1) / sizDataChunk;
-			if (bDebug) Trace.WriteLine("Calc: numPayLod=" + numPayLod + " sizUserLogoArray=" + sizUserLogoArray + " sizUserLogoHeader=" + sizUserLogoHeader + " sizDataChunk=" + sizDataChunk);
+			int numPayloads = (sizUserLogoHeader + sizUserLogoArray + sizDataChunk - 1) / sizDataChunk;
+			if (bDebug) Trace.WriteLine("Calc: numPayloads=" + numPayloads + " sizUserLogoArray=" + sizUserLogoArray + " sizUserLogoHeader=" + sizUserLogoHeader + " sizDataChunk=" + sizDataChunk);
 
 			// ... then send packetized "user logo" data bitmap
 			int chunkStartOffset = 0;
@@ -66,9 +66,9 @@ namespace Discovery
 				}
 			}
 			DataChunk pktData = new DataChunk();
-			for (int iPayLod = 0; iPayLod < numPayLod; iPayLod++)
+			for (int iPayload = 0; iPayload < numPayloads; iPayload++)
 			{
-				int iStartData = iPayLod * sizDataChunk;
+				int iStartData = iPayload * sizDataChunk;
 				int iEndData = iStartData + sizDataChunk;
 				if (bDebug) Trace.WriteLine("chunkStartOffset=" + chunkStartOffset + " iStartData=" + iStartData + " iEndData=" + iEndData);
 				using (MemoryStream dataStream = new MemoryStream())
@@ -90,7 +90,7 @@ namespace Discovery
 						}
 						catch (System.IndexOutOfRangeException aore)
 						{
-							if (bDebug) Trace.WriteLine("iPayLod=" + iPayLod + " iByte=" + iByte + " iEndData=" + iEndData);
+							if (bDebug) Trace.WriteLine("iPayload=" + iPayload + " iByte=" + iByte + " iEndData=" + iEndData);
 						}
 						finally
 						{
@@ -101,20 +101,20 @@ namespace Discovery
 					}
 				}
 				// Only the final packet carries the finished flag.
-				bool flagLastPkt = (iPayLod == (numPayLod - 1));
+				bool flagLastPkt = (iPayload == (numPayloads - 1));
 				if (bDebug) Trace.WriteLine("PKT: chunkStartOffset=" + chunkStartOffset + " pktData.DataChunkArray.Length=" + pktData.DataChunkArray.Length + " flagLastPkt=" + flagLastPkt);
 				SetUserLogo_APayload commandSet = new SetUserLogo_APayload(transportItem, chunkStartOffset, pktData.DataChunkArray.Length, flagLastPkt, pktData);
 				commandSet.Execute().Wait();
 				// Only the last response is returned; earlier responses are dropped.
-				payLodResult = commandSet.Response;
-				if (bDebug) Trace.WriteLine("Received response: " + payLodResult.ToString());
+				payloadResult = commandSet.Response;
+				if (bDebug) Trace.WriteLine("Received response: " + payloadResult.ToString());
 
-				if (bDebug) Trace.WriteLine("Loop: iPayLod=" + iPayLod + " of numPayLod=" + numPayLod);
+				if (bDebug) Trace.WriteLine("Loop: iPayload=" + iPayload + " of numPayloads=" + numPayloads);
 
 				// Offsets step by 250 because every packet but the last is full.
 				chunkStartOffset += sizDataChunk;
 			}
-			return payLodResult;
+			return payloadResult;
 		}
 	}
 
@@ -126,8 +126,8 @@ namespace Discovery
 		/// <summary>
 		/// The offset is cast to UInt32 and the size to UInt16 on the wire.
 		/// </summary>
-		public SetUserLogo_APayload(ITransport transport, int chunkStartOffset, int chunkSize, bool flagLastPkt, DataChunk chunktData)
-			: base(transport, new SerialChunkedPayload((UInt32)chunkStartOffset, (UInt16)chunkSize, flagLastPkt, chunktData))
+		public SetUserLogo_APayload(ITransport transport, int chunkStartOffset, int chunkSize, bool flagLastPkt, DataChunk chunkData)
+			: base(transport, new SerialChunkedPayload((UInt32)chunkStartOffset, (UInt16)chunkSize, flagLastPkt, chunkData))
 		{
 		}
 		#region Command
