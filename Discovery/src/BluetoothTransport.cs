@@ -129,7 +129,7 @@ namespace Discovery
 
             try
             {
-                if (NativeBluetoothMethods.Read(intPtr, (uint)this.nMessageReceiveSize, ref first))
+                if (NativeBluetoothMethods.Read(intPtr, this.nMessageReceiveSize, ref first))
                 {
                     if (first > 0)
                     {

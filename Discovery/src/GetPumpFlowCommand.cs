@@ -37,7 +37,7 @@ namespace Discovery
         {
             // Zero flags make this a read; the false payload is only a placeholder that the
             // response overwrites.
-            get { return (byte)0; }
+            get { return REQUIRED_FLAGS; }
         }
     }
 }

@@ -34,7 +34,7 @@ namespace Discovery
         {
             // Zero flags request the current value; the false sent in the payload is overwritten
             // by the reply.
-            get { return (byte)0; }
+            get { return REQUIRED_FLAGS; }
         }
     }
 }

@@ -34,7 +34,7 @@ namespace Discovery
         public override byte Flags
         {
             // Zero flags make this a read of the slot named in the payload.
-            get { return (byte)0; }
+            get { return REQUIRED_FLAGS; }
         }
     }
 }

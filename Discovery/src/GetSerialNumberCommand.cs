@@ -32,7 +32,7 @@ namespace Discovery
         public override byte Flags
         {
             // 0x00 marks a read; SetSerialNumberCommand sends 0x20 with the same command type.
-            get { return (byte)0x00; }
+            get { return REQUIRED_FLAGS; }
         }
     }
 }

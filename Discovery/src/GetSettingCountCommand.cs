@@ -36,7 +36,7 @@ namespace Discovery
         public override byte Flags
         {
             // Zero flags make this a read; the count replaces the selector in the reply.
-            get { return (byte)0; }
+            get { return REQUIRED_FLAGS; }
         }
     }
 }

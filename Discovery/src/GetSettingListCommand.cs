@@ -39,7 +39,7 @@ namespace Discovery
         public override byte Flags
         {
             // Zero flags make this a read of the list for the selected setting.
-            get { return (byte)0; }
+            get { return REQUIRED_FLAGS; }
         }
 
         /// <summary>

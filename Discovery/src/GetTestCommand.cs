@@ -76,7 +76,7 @@ namespace Discovery
         public override byte Flags
         {
             // Zero flags make the loopback a read-style request.
-            get { return (byte)0; }
+            get { return REQUIRED_FLAGS; }
         }
     }
 }

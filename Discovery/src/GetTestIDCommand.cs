@@ -36,7 +36,7 @@ namespace Discovery
         {
             // Zero flags make this a read; SetTestIDCommand writes the line under the same command
             // type.
-            get { return (byte)0; }
+            get { return REQUIRED_FLAGS; }
         }
     }
 }

@@ -39,7 +39,7 @@ namespace Discovery
         public override byte Flags
         {
             // Zero flags read the meter; the value is in tenths of an hour, so 15 means 1.5 hours.
-            get { return (byte)0; }
+            get { return REQUIRED_FLAGS; }
         }
     }
 }

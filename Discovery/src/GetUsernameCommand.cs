@@ -23,7 +23,7 @@ namespace Discovery
         /// </summary>
         public override byte Flags
         {
-            get { return (byte)0x00; }
+            get { return REQUIRED_FLAGS; }
         }
 
         public override bool DeserializeIfResponseNotAccepted

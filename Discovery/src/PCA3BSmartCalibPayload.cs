@@ -23,7 +23,7 @@ namespace Discovery
         {
             SensorId = new SerializableByte(sensorId);
             TrialOnlyFlag = new SerializableBool(false);
-            CalibStatus = new SerializableByte((byte)0);
+            CalibStatus = new SerializableByte(0);
             BSmartCalibText = new SerializableString("\0\0");
         }
         /// <summary>
@@ -33,7 +33,7 @@ namespace Discovery
         {
             SensorId = new SerializableByte(sensorId);
             TrialOnlyFlag = new SerializableBool(trialOnlyFlag);
-            CalibStatus = new SerializableByte((byte)0);
+            CalibStatus = new SerializableByte(0);
             BSmartCalibText = new SerializableString(bSmartCalibText + "\0");
         }
 

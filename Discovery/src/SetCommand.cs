@@ -41,7 +41,7 @@ namespace Discovery
         public override byte Flags
         {
             // 0x20 is the write flag for every derived set command unless a subclass overrides it.
-            get { return 0x20; }
+            get { return COMMAND_PROCESSED; }
         }
 
         /// <summary>

@@ -56,7 +56,7 @@ namespace Discovery
         {
             // 0x20 is the flag value analyzer A needs when downloading firmware; it matches the
             // write flag used by SetCommand.
-            get { return 0x20; }
+            get { return COMMAND_PROCESSED; }
         }
     }
 }

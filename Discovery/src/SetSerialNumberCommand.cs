@@ -34,7 +34,7 @@ namespace Discovery
         public override byte Flags
         {
             // Repeats the SetCommand default of 0x20, the flag that marks a write.
-            get { return (byte)0x20; }
+            get { return COMMAND_PROCESSED; }
         }
     }
 }

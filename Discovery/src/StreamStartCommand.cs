@@ -45,7 +45,7 @@ namespace Discovery
         {
             // 0x20 is the write flag; the measurement ids select which values the analyzer will
             // stream.
-            get { return (byte)0x20; }
+            get { return COMMAND_PROCESSED; }
         }
     }
 }

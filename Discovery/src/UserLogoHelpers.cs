@@ -123,8 +123,8 @@ namespace Discovery
         /// </summary>
         public static void CreateBitmapFromLogo(UserLogoData userLogoData, out Bitmap bmLogo)
         {
-            bmLogo = new Bitmap((int)userLogoData.UserLogoDim.ActualWidth,
-                (int)userLogoData.UserLogoDim.ActualHeight, 
+            bmLogo = new Bitmap(userLogoData.UserLogoDim.ActualWidth,
+                userLogoData.UserLogoDim.ActualHeight, 
                 System.Drawing.Imaging.PixelFormat.Format24bppRgb);
             Color pixColor;
             for (int yy = 0; yy < bmLogo.Height; yy++)
