@@ -11,30 +11,30 @@ namespace Discovery
         {
             FlagEnumerationComplete = new SerializableBool();
             NumberOfSensors = new SerializableByte();
-            SensortDataText = new SerializableString("\0");
+            SensorDataText = new SerializableString("\0");
         }
 
         public PCA3BSmartDataPayload(bool enumComplete, byte numSensors)
         {
             FlagEnumerationComplete = new SerializableBool(enumComplete);
             NumberOfSensors = new SerializableByte(numSensors);
-            SensortDataText = new SerializableString("\0");
+            SensorDataText = new SerializableString("\0");
         }
 
         public SerializableBool FlagEnumerationComplete { get; set; }
         public SerializableByte NumberOfSensors { get; set; }
-        public SerializableString SensortDataText { get; set; }
+        public SerializableString SensorDataText { get; set; }
 
         public void Deserialize(BinaryReader reader)
         {
             FlagEnumerationComplete.Deserialize(reader);
             NumberOfSensors.Deserialize(reader);
-            // SensortDataText payload size seems to be dependent on
+            // SensorDataText payload size seems to be dependent on
             // the number of sensormeasuredata returned.
-            // So decodes SensortDataText string only if data remains or Number of sensors != 0
+            // So decodes SensorDataText string only if data remains or Number of sensors != 0
             if (((reader.BaseStream.Length - reader.BaseStream.Position) != 0) || (NumberOfSensors.Data != 0))
             {
-                SensortDataText.Deserialize(reader);
+                SensorDataText.Deserialize(reader);
             }
         }
 
@@ -42,13 +42,13 @@ namespace Discovery
         {
             FlagEnumerationComplete.Serialize(writer);
             NumberOfSensors.Serialize(writer);
-            SensortDataText.Serialize(writer);
+            SensorDataText.Serialize(writer);
         }
 
         public override string ToString()
         {
-            return string.Format("FlagEnumerationComplete({0}), NumberOfSensors({1:d}), SensortDataText.Length({2:d}), SensortDataText({3})",
-                FlagEnumerationComplete.Data, NumberOfSensors.Data, SensortDataText.Data.Length, SensortDataText.Data);
+            return string.Format("FlagEnumerationComplete({0}), NumberOfSensors({1:d}), SensorDataText.Length({2:d}), SensorDataText({3})",
+                FlagEnumerationComplete.Data, NumberOfSensors.Data, SensorDataText.Data.Length, SensorDataText.Data);
         }
     }
 

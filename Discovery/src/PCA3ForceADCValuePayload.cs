@@ -11,37 +11,37 @@ namespace Discovery
         {
             SensorMeasure = new SerializableByteEnum<PCA3_MeasureTypes>();
             FlagForceADC = new SerializableBool();
-            SensortValue = new SerializableInt32();
+            SensorValue = new SerializableInt32();
         }
 
-        public PCA3ForceADCValuePayload(PCA3_MeasureTypes sensorMeasure, bool flagForceADC, int sensortValue)
+        public PCA3ForceADCValuePayload(PCA3_MeasureTypes sensorMeasure, bool flagForceADC, int sensorValue)
         {
             SensorMeasure = new SerializableByteEnum<PCA3_MeasureTypes>(sensorMeasure);
             FlagForceADC = new SerializableBool(flagForceADC);
-            SensortValue = new SerializableInt32(sensortValue);
+            SensorValue = new SerializableInt32(sensorValue);
         }
 
         public SerializableByteEnum<PCA3_MeasureTypes> SensorMeasure { get; set; }
         public SerializableBool FlagForceADC { get; set; }
-        public SerializableInt32 SensortValue { get; set; }
+        public SerializableInt32 SensorValue { get; set; }
 
         public void Deserialize(BinaryReader reader)
         {
             SensorMeasure.Deserialize(reader);
             FlagForceADC.Deserialize(reader);
-            SensortValue.Deserialize(reader);
+            SensorValue.Deserialize(reader);
         }
 
         public void Serialize(BinaryWriter writer)
         {
             SensorMeasure.Serialize(writer);
             FlagForceADC.Serialize(writer);
-            SensortValue.Serialize(writer);
+            SensorValue.Serialize(writer);
         }
 
         public override string ToString()
         {
-            return string.Format("SensorMeasure({0}), FlagForceADC({1:d}), SensortValue({2:d})", ((PCA3_MeasureTypes)SensorMeasure.Data).ToString(), FlagForceADC.Data, SensortValue.Data);
+            return string.Format("SensorMeasure({0}), FlagForceADC({1:d}), SensorValue({2:d})", ((PCA3_MeasureTypes)SensorMeasure.Data).ToString(), FlagForceADC.Data, SensorValue.Data);
         }
     }
 

@@ -206,7 +206,7 @@ namespace Discovery
 
     #endregion
   
-    #region SerializableUint16
+    #region SerializableUInt16
 
     public sealed class SerializableUInt16 : SerializableType<UInt16>
     {
@@ -296,7 +296,7 @@ namespace Discovery
 
     #endregion
   
-    #region SerializableUint32
+    #region SerializableUInt32
 
     public sealed class SerializableUInt32 : SerializableType<UInt32>
     {
