@@ -25,8 +25,8 @@ namespace Discovery
                     logoBitmap = new Bitmap(filePath);
                     // Both limits are inclusive, so 384x192 itself is accepted. An oversized
                     // bitmap is still returned through logoBitmap, unconverted.
-                    if ((logoBitmap.Width <= 384) &&
-                        (logoBitmap.Height <= 192))
+                    if ((logoBitmap.Width <= UserLogoHeader.MAX_LOGO_WIDTH) &&
+                        (logoBitmap.Height <= UserLogoHeader.MAX_LOGO_HEIGHT))
                     {
                         if (cvtToBW == true)
                         {
