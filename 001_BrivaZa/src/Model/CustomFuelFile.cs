@@ -49,7 +49,7 @@ namespace BrivaZa.Model
                     {
                         // The set flag means 12 coefficients; otherwise 7, matching the two fuel
                         // types used by the writer.
-                        for (int z = 0; z < 12; ++z)
+                        for (int z = 0; z < Fuel_Zaltero.NUM_COEF_JALNOLIX; ++z)
                         {
                             float LocalCoefficient = brInputFuelData.ReadSingle();
                             bwInputFuelData.Write(LocalCoefficient);
@@ -61,7 +61,7 @@ namespace BrivaZa.Model
                     }
                     else
                     {
-                        for (int z = 0; z < 7; ++z)
+                        for (int z = 0; z < Fuel_Sieg.NUM_COEF_SIEGERT; ++z)
                         {
                             float LocalCoefficient = brInputFuelData.ReadSingle();
                             bwInputFuelData.Write(LocalCoefficient);
