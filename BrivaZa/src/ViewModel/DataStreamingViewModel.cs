@@ -562,7 +562,7 @@ namespace BrivaZa.ViewModel
 
             if(fileStream != null)
             {
-                CsvFileWriter menc = new CsvFileWriter(fileStream);
+                CsvFileWriter csv = new CsvFileWriter(fileStream);
 
                 List<CsvRow> rowList = new List<CsvRow>(); //A list of all the rows that will be put on the file.
 
@@ -603,11 +603,11 @@ namespace BrivaZa.ViewModel
                 //Writes the rows to the file.                    
                 foreach (CsvRow row in rowList)
                 {
-                    menc.WriteRow(row);
+                    csv.WriteRow(row);
                 }
 
-                menc.Close();
-                menc.Dispose();
+                csv.Close();
+                csv.Dispose();
             }
         }
 
