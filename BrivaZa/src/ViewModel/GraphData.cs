@@ -27,9 +27,9 @@ namespace BrivaZa.ViewModel
         private bool m_bGlobalEnable;
         private bool m_bRefdO2;
         private int m_nMinimum;
-        private int m_nMaxmium;
+        private int m_nMaximum;
         private int m_nAbsoluteMinimum;
-        private int m_nAbsoluteMaxmium;
+        private int m_nAbsoluteMaximum;
         private double _resolution;
 
         public DataStreamingViewModel GraphVm { get; set; }
@@ -105,9 +105,9 @@ namespace BrivaZa.ViewModel
         //as well as by the diluent fraction.
         public bool RefdO2 { get { return m_bRefdO2; } set { Set(ref m_bRefdO2, value); } }
         public int Minimum { get { return m_nMinimum; } set { Set(ref m_nMinimum, value); } }
-        public int Maximum { get { return m_nMaxmium; } set { Set(ref m_nMaxmium, value); } }
+        public int Maximum { get { return m_nMaximum; } set { Set(ref m_nMaximum, value); } }
         public int AbsoluteMinimum { get { return m_nAbsoluteMinimum; } set { Set(ref m_nAbsoluteMinimum, value); } }
-        public int AbsoluteMaximum { get { return m_nAbsoluteMaxmium; } set { Set(ref m_nAbsoluteMaxmium, value); } }
+        public int AbsoluteMaximum { get { return m_nAbsoluteMaximum; } set { Set(ref m_nAbsoluteMaximum, value); } }
         public double Resolution { get { return _resolution; } set { Set(ref _resolution, value); } }
 
         /// <summary>

@@ -368,7 +368,7 @@ namespace BrivaZa.ViewModel
             ResetDefaults();
             // Live readings arrive through the messenger. Registration happens after the commands
             // exist and the defaults are reset, but before CustomHeaders is assigned.
-            Messenger.Default.Register<SendLiveData>( this, RecieveMessage );
+            Messenger.Default.Register<SendLiveData>( this, ReceiveMessage );
             CustomHeaders = new List<string>
             {
                  BrivaZaViewModelBase.LocRM.GetString("AsFoundLabel"),
@@ -416,7 +416,7 @@ namespace BrivaZa.ViewModel
         /// parameter selection. Every message then appends one row, and a message flagged IsDone
         /// renders and saves the report.
         /// </summary>
-        private void RecieveMessage( SendLiveData action )
+        private void ReceiveMessage( SendLiveData action )
         {
             // The reading fields are stored before the document is built or filled, because
             // FillContent reads _dv and _dvTime rather than the message itself.

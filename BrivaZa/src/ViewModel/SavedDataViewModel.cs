@@ -538,14 +538,14 @@ namespace BrivaZa.ViewModel
 
                     // Each extra page grows the array to the old length plus the new page's count,
                     // with the old entries copied first and the new ones after them.
-                    ushort[] newStuff = new ushort[startEntry + (byte)response.NumNodes];
+                    ushort[] allFiles = new ushort[startEntry + (byte)response.NumNodes];
                     ushort[] newFiles = ((ushort[])response.UIDList);
 
-                    files.CopyTo(newStuff, 0);
-                    newFiles.CopyTo(newStuff, startEntry);
+                    files.CopyTo(allFiles, 0);
+                    newFiles.CopyTo(allFiles, startEntry);
 
                     startEntry += (byte)response.NumNodes;
-                    files = newStuff;
+                    files = allFiles;
                 }
 
             }
@@ -616,7 +616,7 @@ namespace BrivaZa.ViewModel
                 derivedValues["TAirString"] = "T-Air";
                 derivedValues["FlowRateString"] = "Flow";
 
-                forDisplay.Add("DilutionString", BrivaZaViewModelBase.LocRM.GetString(data.DilutionOn == (byte)1 ? "BoolYesString" : "BoolNoString"));
+                forDisplay.Add("DilutionString", BrivaZaViewModelBase.LocRM.GetString(data.DilutionOn == 1 ? "BoolYesString" : "BoolNoString"));
 
 
                 // The two equation sets use different fuel tables and produce different derived
@@ -659,7 +659,7 @@ namespace BrivaZa.ViewModel
                     }
                     catch (InvalidCastException)
                     {
-                        strBuff = String.Format("INVALID({0})", (byte)data.CombAvgTime.Data);
+                        strBuff = String.Format("INVALID({0})", data.CombAvgTime.Data);
                     }
                     forDisplay.Add("AvgDurationString", strBuff);
 
@@ -669,7 +669,7 @@ namespace BrivaZa.ViewModel
                     }
                     catch (InvalidCastException)
                     {
-                        strBuff = String.Format("INVALID({0})", (byte)data.CombAvgTime.Data);
+                        strBuff = String.Format("INVALID({0})", data.CombAvgTime.Data);
                     }
                     forDisplay.Add("AvgIntervalString", strBuff);
                 }

@@ -607,7 +607,7 @@ namespace BrivaZa.ViewModel
             }
         }
 
-        #region TRANSPORT MANAGER REFACTOR
+        #region TRANSPORT MANAGER
 
         private void UpdateConnections()
         {
@@ -833,7 +833,7 @@ namespace BrivaZa.ViewModel
             }
         }
 
-        #endregion TRANSPORT MANAGER REFACTOR
+        #endregion TRANSPORT MANAGER
 
         /// <summary>
         /// Timer tick for time meter update
