@@ -79,8 +79,8 @@ namespace Tests
             {
                 InstrumentModelClass = ModelClass.PCA400,
                 OperatingMode = mode,
-                MaximumReceiveSize = (ushort)4096,
-                MaximumTransmitSize = (ushort)4096,
+                MaximumReceiveSize = 4096,
+                MaximumTransmitSize = 4096,
                 VersionString = "2.01.00",
                 SupportedCommands = supportedCommands,
             });

@@ -11,8 +11,8 @@ namespace Tests
             {
                 InstrumentModelClass = ModelClass.PCA400,
                 OperatingMode = OperatingMode.Normal,
-                MaximumReceiveSize = (ushort)512,
-                MaximumTransmitSize = (ushort)1024,
+                MaximumReceiveSize = 512,
+                MaximumTransmitSize = 1024,
                 VersionString = "1.02.03",
                 SupportedCommands = new byte[] { 0, 3, 46 },
             };
